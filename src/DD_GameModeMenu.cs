@@ -50,7 +50,7 @@ public class DD_GameModeMenu : MenuBase
 		// run.
 		for(int i=0; i<conveyor.selectionObjects.Length; i++)
 		{
-			DD_GameMode g = conveyor.selectionObjects[i].GetComponent<DD_GameMode>();
+			DD_GameModeBasic g = conveyor.selectionObjects[i].GetComponent<DD_GameModeBasic>();
 			if((int)g.gameType == DD_Stats.LastModePlayed)
 			{
 				curMode = i;

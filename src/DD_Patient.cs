@@ -193,7 +193,7 @@ public class DD_Patient : MonoBehaviour
 	void LateUpdate()
 	{
 		// Once the game is over, no patient moves or settles any more.
-		if(DD_GameplayManager.State == DD_GameplayManager.GameState.OVER)
+		if(DD_GameplayManager.State == DD_GameplayManager.GameState.POSTGAME)
 		{
 			return;
 		}

@@ -90,9 +90,9 @@ public class DD_Stats : Manager
 
     void LoadHighScores()
     {
-        // FileMode.Open throws if the file doesn't exist yet, so the high score file has to be
-        // present before Startup runs.
-        Stream fileStream = new FileStream(Application.persistentDataPath + "/" + highScoresFile, FileMode.Open);
+        // OpenOrCreate creates a missing file empty, so a new data folder reads no scores and the
+        // defaults are written below.
+        Stream fileStream = new FileStream(Application.persistentDataPath + "/" + highScoresFile, FileMode.OpenOrCreate);
 
         BinaryReader br = new BinaryReader(fileStream);
         int i = 0; //Number of scores we loaded
@@ -280,8 +280,8 @@ public class DD_Stats : Manager
                 rDel.IV = Convert.FromBase64String(IV);
 
             rDel.Padding = PaddingMode.PKCS7;
-            //Open an encrypted stream
-            FileStream fileStream = new FileStream(Application.persistentDataPath + "/" + instance.encryptedStatsFile, FileMode.Open, FileAccess.Read);
+            //Open an encrypted stream; a missing file is created empty and handled as empty below
+            FileStream fileStream = new FileStream(Application.persistentDataPath + "/" + instance.encryptedStatsFile, FileMode.OpenOrCreate, FileAccess.Read);
 
             //Check if the file is big enough. Not sure why you would want to read it in otherwise when a crypto stream would give you nothing...
             if (fileStream.Length > 0)

@@ -1,0 +1,1 @@
+namespace Player { public static class DDGameplayScene { public static void Build() { } } }
