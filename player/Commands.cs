@@ -117,7 +117,10 @@ namespace Player
             go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
             if (go) go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             if (go) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+            string scene = Host.SceneName;
             Host.Frame();
+            // A tap that opened another screen: one more frame, so that screen has started when shown.
+            if (Host.SceneName != scene) Host.Frame();
             return "";
         }
 

@@ -96,11 +96,9 @@ public class DD_GameModeMenu : MenuBase
 	{
 		AudioManager.PlayOneShot(DD_SoundBank.MenuCycle, false);
 		conveyor.ShiftSelection(1);
-		// curMode wraps in step with the conveyor so the two indices stay matched.
-		curMode++;
-		
-		if(curMode >= conveyor.selectionObjects.Length)
-			curMode = 0;
+		// The conveyor drops a shift asked for during a slide, so the mode is read from its
+		// selection rather than stepped here.
+		curMode = conveyor.CurSelected;
 		
 		DD_GameModeBasic g = conveyor.GetSelected().GetComponent<DD_GameModeBasic>();
 		
@@ -114,10 +112,7 @@ public class DD_GameModeMenu : MenuBase
 	{
 		AudioManager.PlayOneShot(DD_SoundBank.MenuCycle, false);
 		conveyor.ShiftSelection(-1);
-		curMode--;
-		
-		if(curMode < 0)
-			curMode = conveyor.selectionObjects.Length-1;
+		curMode = conveyor.CurSelected;
 		
 		DD_GameModeBasic g = conveyor.GetSelected().GetComponent<DD_GameModeBasic>();
 		

@@ -87,10 +87,7 @@ public class DD_StoreMenu : MenuBase
 		boostsObject.SetActive(false);
 		cashObject.SetActive(false);
 		
-		// The handlers are added each time Start runs. They are never removed in the shown code.
-		Unibiller.onPurchaseComplete += PurchaseComplete;
-		Unibiller.onPurchaseCancelled += PurchaseCanceled;
-		Unibiller.onPurchaseFailed += PurchaseFailed;
+		// Billing results reach the store through PurchaseManager, which forwards each one here.
 		
 		purchaseInProgressPanel.SetActive(false);
 		insufficientFunds.SetActive(false);

@@ -1,0 +1,74 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Issue 2: GameManager and its DD managers boot on an empty data folder, and a restart
+    /// reads back the settings file, the encrypted stats and the high scores.</summary>
+    public class DDBootTests
+    {
+        [Fact]
+        public void BootOnEmptyFolderReachesMainMenuAndWritesItsFiles()
+        {
+            Game g = new Game("DD");
+            Assert.Equal("DD_MainMenu", Host.SceneName);
+            Assert.Contains("MainMenu/MenuOptions/Play/Label: \"Play\"", g.Show());
+            Assert.Equal(0, DD_Stats.CurrentCoins);
+            Assert.Equal("tool_stethoscope", DD_Inventory.CurTool.id);
+            foreach (string file in new[] { "settings.bin", "highscores.bin", "statsEncrypted.bin" })
+                Assert.True(File.Exists(Path.Combine(g.DataPath, file)), file);
+            Assert.False(File.Exists(Path.Combine(g.DataPath, "statsDecrypted.bin")));
+        }
+
+        [Fact]
+        public void RestartReadsBackSavedSettings()
+        {
+            Game g = new Game("DD");
+            GameManager.SettingsTable["SFXVolume"] = 0.25f;
+            GameManager.SettingsTable["PatientSet"] = 2;
+            GameManager.SetDoubleClick(true, true);
+
+            g.Restart();
+            Assert.True(GameManager.IsDoubleClickOn());
+            Assert.Equal(2, (int)GameManager.SettingsTable["PatientSet"]);
+            Assert.Equal(0.25f, AudioManager.SfxVolume);
+            Assert.Equal(1f, AudioManager.MusicVolume);
+        }
+
+        [Fact]
+        public void RestartReadsBackEncryptedCoinsAndItems()
+        {
+            Game g = new Game("DD");
+            DD_Stats.CollectCoins(700);
+            DD_Stats.CollectCoins(-200);
+            DD_Stats.ItemBought("boost_points", 2);
+            DD_Stats.ItemBought("tool_magnifier");
+            string file = Path.Combine(g.DataPath, "statsEncrypted.bin");
+            Assert.DoesNotContain("CurrentCoins", File.ReadAllText(file));
+
+            // Twice: the second start reads a file written from stats that were themselves loaded.
+            g.Restart();
+            g.Restart();
+            Assert.Equal(500, DD_Stats.CurrentCoins);
+            Assert.Equal(700, DD_Stats.TotalCoins);
+            Assert.Equal(2, DD_Stats.AmountOwned("boost_points"));
+            Assert.True(DD_Stats.OwnsItem("tool_magnifier"));
+            Assert.False(DD_Stats.OwnsItem("tool_pillbox"));
+        }
+
+        [Fact]
+        public void RestartReadsBackHighScoreKeepingTheBest()
+        {
+            Game g = new Game("DD");
+            DD_Stats.NewScore(4321, DD_GameMode.GameType.STANDARD);
+            DD_Stats.NewScore(1000, DD_GameMode.GameType.STANDARD);
+            DD_Stats.NewScore(77, DD_GameMode.GameType.HARDCORE);
+
+            g.Restart();
+            Assert.Equal(4321, DD_Stats.HighScores[(int)DD_GameMode.GameType.STANDARD]);
+            Assert.Equal(77, DD_Stats.HighScores[(int)DD_GameMode.GameType.HARDCORE]);
+            Assert.Equal(0, DD_Stats.HighScores[(int)DD_GameMode.GameType.BODYCOUNT]);
+        }
+    }
+}
