@@ -60,6 +60,7 @@ namespace UnityEngine
             s_PendingLoad = null;
             s_PendingOp = null;
             s_Quit = false;
+            Physics.ResetLayerCollisions();
         }
 
         // ---- registry and lifecycle ----
@@ -429,6 +430,7 @@ namespace UnityEngine
                     Collider a = cols[i], b = cols[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
                     if (a.m_GameObject == b.m_GameObject || !Overlap(bounds[i], bounds[j])) continue;
+                    if (Physics.GetIgnoreLayerCollision(a.m_GameObject.layer, b.m_GameObject.layer)) continue;
                     int ia = a.m_InstanceID, ib = b.m_InstanceID;
                     long key = ia < ib ? ((long)ia << 32) | (uint)ib : ((long)ib << 32) | (uint)ia;
                     TriggerPair p;
@@ -439,7 +441,13 @@ namespace UnityEngine
             }
             foreach (KeyValuePair<long, TriggerPair> kv in new List<KeyValuePair<long, TriggerPair>>(s_Pairs))
             {
-                if (kv.Value.step != s_Step) { exited.Add(kv.Value); s_Pairs.Remove(kv.Key); }
+                if (kv.Value.step != s_Step)
+                {
+                    s_Pairs.Remove(kv.Key);
+                    // A collider disabled, deactivated or destroyed inside a trigger gets no
+                    // OnTriggerExit, as in Unity; the pair is forgotten, so it enters again later.
+                    if (IsLiveCollider(kv.Value.a) && IsLiveCollider(kv.Value.b)) exited.Add(kv.Value);
+                }
             }
             foreach (TriggerPair p in exited) SendPair("OnTriggerExit", p);
             foreach (TriggerPair p in entered) SendPair("OnTriggerEnter", p);

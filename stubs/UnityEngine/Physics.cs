@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's engine physics (UnityEngine.Rigidbody, Collider, BoxCollider, SphereCollider, Physics): axis-aligned bounds, velocity moves, trigger overlaps (stepped in Engine.cs); no gravity, no collisions.
+// Stand-in for Unity 4's engine physics (UnityEngine.Rigidbody, Collider, BoxCollider, SphereCollider, Physics): axis-aligned bounds, velocity moves, trigger overlaps (stepped in Engine.cs) between layers the collision matrix lets meet; no gravity, no collisions.
 using System;
 using System.Collections.Generic;
 
@@ -80,6 +80,20 @@ namespace UnityEngine
     public static class Physics
     {
         public const int AllLayers = -1;
+
+        // The project's layer collision matrix (Unity keeps it in the physics settings): pairs of
+        // layers whose colliders never meet, so no trigger message passes between them.
+        static readonly HashSet<int> s_IgnoredLayers = new HashSet<int>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+        {
+            if (ignore) s_IgnoredLayers.Add(LayerPair(layer1, layer2));
+            else s_IgnoredLayers.Remove(LayerPair(layer1, layer2));
+        }
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return s_IgnoredLayers.Contains(LayerPair(layer1, layer2)); }
+        internal static void ResetLayerCollisions() { s_IgnoredLayers.Clear(); }
+        static int LayerPair(int a, int b) { return a < b ? a * 32 + b : b * 32 + a; }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
 
