@@ -47,9 +47,10 @@ public class DD_Cell : SquareNode
 			neighborCells[0].SpawnQ();
 	}
 
-    private void OnPress()
+    // A tap sends OnPress(true) then OnPress(false); only the press acts, so a tap gives one pill.
+    private void OnPress(bool isPressed)
     {
-        if (!spawner)
+        if (isPressed && !spawner)
             playfield.CellClicked(this);
     }
 

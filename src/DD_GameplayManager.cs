@@ -270,6 +270,8 @@ public class DD_GameplayManager : MonoBehaviour
         SetPause(false);
 
         clickPreview.gameObject.SetActive(false);
+        // The double-click setting stored by the options screen decides how taps give pills.
+        doubleClick = GameManager.IsDoubleClickOn();
 
         boostsUsed = false;
         // boughtAll stays true only if every boost in BoostList was last used; with an empty list
@@ -451,6 +453,9 @@ public class DD_GameplayManager : MonoBehaviour
     {
         instance.dyingPatients.Remove(p);
         RemovePatient(p);
+        // Counted before the mode hears of it: the kill that ends a bodycount game wraps it up,
+        // and the wrap-up saves this count.
+        instance.patientsKilled++;
         // Kills are still removed from the list after play ends, but only counted by the mode
         // while PLAYING.
         if (State == GameState.PLAYING)
@@ -462,7 +467,6 @@ public class DD_GameplayManager : MonoBehaviour
             // deaths play out one after another.
             instance.dyingPatients[0].spriteActivator.SetActivationTime(instance.deathTimeSequenceDelay);
         }
-        instance.patientsKilled++;
     }
 
     public static void PillPlus()
@@ -549,15 +553,14 @@ public class DD_GameplayManager : MonoBehaviour
             GoogleGamesManager.UnlockAchievement(DD_Achievements.instance.patientsNeutralized);
         }
 
-        // These compare this session to the totals just increased by it, so they only take effect
-        // if a stored total was negative.
-        if (instance.patientsKilled > DD_Stats.PatientsKilled)
+        // This session's counts become the per-game records when they beat them.
+        if (instance.patientsKilled > DD_Stats.MostPatientsKilled)
         {
-            DD_Stats.PatientsKilled = instance.patientsKilled;
+            DD_Stats.MostPatientsKilled = instance.patientsKilled;
         }
-        if (instance.patientsNeutralized > DD_Stats.PatientsNeutralized)
+        if (instance.patientsNeutralized > DD_Stats.MostPatientsNeutralized)
         {
-            DD_Stats.PatientsNeutralized = instance.patientsNeutralized;
+            DD_Stats.MostPatientsNeutralized = instance.patientsNeutralized;
         }
         if (instance.statTimer > DD_Stats.LongestGameTime)
         {
