@@ -8,19 +8,9 @@ namespace Player
     {
         // ---- DD_HowToPlay ----
 
-        static readonly string[] Rules =
-        {
-            "Patients fall into the ward in a mood: happy, sad, manic or depressed.",
-            "Tap a patient to give them the pill shown. The right pill brings them back to neutral.",
-            "Five neutral patients in a group leave the ward. A patient left too long dies.",
-            "Neutralize patients in a row to raise your multiplier; a death breaks the streak.",
-        };
-
-        static readonly string[] Background =
-        {
-            "The Mood Mod Ministry has run out of doctors. You are the new one.",
-            "Keep the ward calm, earn M.M.M. Coins and spend them at the store.",
-        };
+        // Placeholder page texts: the real pages are art that is not here.
+        static readonly string[] Rules = { "Rules page", "Rules page", "Rules page", "Rules page" };
+        static readonly string[] Background = { "Background page", "Background page" };
 
         public static void BuildHowToPlay()
         {
@@ -234,7 +224,7 @@ namespace Player
             menu.optionObjects = new GameObject[] { back };
 
             menu.credits = Kit.Obj("CreditsPanel", root);
-            Kit.Label("CreditsText", menu.credits, "Daily Dose. Design, code, art and sound by the studio.");
+            Kit.Label("CreditsText", menu.credits, "DD. Design, code, art and sound by the studio.");
             Kit.Button("CreditsBack", menu.credits, root, "BackPressed", "Back");
 
             menu.restorePurchasesPanel = Kit.Obj("RestorePanel", root);

@@ -66,7 +66,7 @@ namespace Player
             Unibiller.Catalogue.Add(new PurchasableItem("com.privonor.dailydose.coinsextralarge", "20,000 Coins", "A crate of M.M.M. Coins.", PurchaseType.CONSUMABLE));
             Unibiller.Catalogue.Add(new PurchasableItem("com.privonor.dailydose.coinslargest", "40,000 Coins", "A vault of M.M.M. Coins.", PurchaseType.CONSUMABLE));
             Unibiller.Catalogue.Add(new PurchasableItem("com.privonor.dailydose.pass", "Maximum Clearance Pass", "Unlocks every game mode.", PurchaseType.NON_CONSUMABLE));
-            Unibiller.Catalogue.Add(new PurchasableItem("com.privonor.dailydose.coinmulti", "Pay Day", "Doubles the coins earned in every game.", PurchaseType.NON_CONSUMABLE));
+            Unibiller.Catalogue.Add(new PurchasableItem("com.privonor.dailydose.coinmulti", "Coin Multiplier", "Doubles the coins earned in every game.", PurchaseType.NON_CONSUMABLE));
         }
 
         // ---- boot ----
@@ -227,7 +227,7 @@ namespace Player
         {
             GameObject root = Kit.Obj("MainMenu");
             DD_MainMenu menu = root.AddComponent<DD_MainMenu>();
-            Kit.Label("Title", root, "Daily Dose");
+            Kit.Label("Title", root, "DD");
 
             GameObject options = Kit.Obj("MenuOptions", root);
             menu.options = options;
