@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// The KTG gameplay scene's manager, in the style of DD_GameplayManager: a static instance plus
@@ -33,7 +32,6 @@ public class KTG_GameplayManager : MonoBehaviour {
 	public int baseScore;
 	
 	private FlockManager flockManager;
-	private List<KTG_OtherGuy> guys;
 	
 	private KTG_OtherGuy.GuyType curSwarm = KTG_OtherGuy.GuyType.OTHER;
 	private float swarmTimer;
@@ -93,7 +91,6 @@ public class KTG_GameplayManager : MonoBehaviour {
 			mode = (KTG_GameMode)FindObjectOfType(typeof(KTG_GameMode));
 		}
 		flockManager = new FlockManager();
-		guys = new List<KTG_OtherGuy>();
 		
 		if (mode != null) {
 			guyLimit = mode.startGuysLimit;
@@ -101,15 +98,6 @@ public class KTG_GameplayManager : MonoBehaviour {
 	}
 	
 	void Start () {
-		// Guys placed in the scene are tracked from the start.
-		Object[] found = FindObjectsOfType(typeof(KTG_OtherGuy));
-		for (int i = 0; i < found.Length; i++) {
-			KTG_OtherGuy guy = (KTG_OtherGuy)found[i];
-			if (!guys.Contains(guy)) {
-				guys.Add(guy);
-			}
-		}
-		
 		if (pauseMenu != null) {
 			pauseMenu.SetActive(false);
 		}
@@ -143,11 +131,10 @@ public class KTG_GameplayManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Forgets a guy that was destroyed or returned to its pool, and takes it out of the flock.
-	/// Safe for a guy already removed.
+	/// Takes a guy that was destroyed or returned to its pool out of the flock. Safe for a guy
+	/// already removed.
 	/// </summary>
 	public void RemoveGuy(KTG_OtherGuy guy) {
-		guys.Remove(guy);
 		flockManager.RemoveFromFlock(guy.gameObject);
 	}
 	

@@ -2,10 +2,10 @@ using UnityEngine;
 
 /// A menu of pages shown one at a time by the ActivationSelector on the same object. Left/A and
 /// Right/D page back and on. Accepting an option returns to prevMenu when this page was opened
-/// from another menu, or loads loadScenes[option] otherwise.
+/// from another menu.
 public class PageMenu : MenuBase
 {
-	public string[] loadScenes; // scenes the options load when there is no previous menu
+	public string[] loadScenes; // scenes a menu of pages leads to (see KTG_GameModeMenu)
 	public UILabel debugLabel; // shows the number of page presses, when set
 
 	protected ActivationSelector selector; // the pages
@@ -59,8 +59,7 @@ public class PageMenu : MenuBase
 		buttonPress = true;
 	}
 
-	/// Returns to prevMenu (shown, this page hidden); with no previous menu, loads the option's
-	/// scene from loadScenes if there is one.
+	/// Returns to prevMenu (shown, this page hidden).
 	public override void OptionSelected(int option)
 	{
 		ChangeSelected(option);
@@ -69,10 +68,6 @@ public class PageMenu : MenuBase
 		{
 			prevMenu.gameObject.SetActive(true);
 			gameObject.SetActive(false);
-		}
-		else if (loadScenes != null && option >= 0 && option < loadScenes.Length)
-		{
-			GameManager.LoadLevel(loadScenes[option]);
 		}
 	}
 }

@@ -31,12 +31,6 @@ public class UISpriteAnimation : MonoBehaviour
 		get { return enabled && (loop || mFrame < frameCount - 1); }
 	}
 
-	// The frame shown now, 0-based.
-	public int frame
-	{
-		get { return mFrame; }
-	}
-
 	// Back to the first frame, playing.
 	public void Reset()
 	{

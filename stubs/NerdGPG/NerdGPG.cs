@@ -23,8 +23,6 @@ public class NerdGPG
 	public static IReadOnlyDictionary<string, long> Scores { get { return Instance().scores; } }
 	// Achievement ids unlocked.
 	public static IReadOnlySet<string> UnlockedAchievements { get { return Instance().unlocked; } }
-	// Steps added per incremental achievement id.
-	public static IReadOnlyDictionary<string, int> AchievementSteps { get { return Instance().steps; } }
 
 	// Forgets sign-in, scores and achievements (tests boot many times in one process).
 	public static void Reset()

@@ -3,5 +3,4 @@ public enum PurchaseType
 {
 	CONSUMABLE,
 	NON_CONSUMABLE,
-	SUBSCRIPTION,
 }

@@ -14,37 +14,32 @@ namespace UnityEngine
     {
         AudioClip m_Clip;
         float m_Volume = 1f, m_Pitch = 1f;
-        bool m_Loop, m_Mute, m_PlayOnAwake = true, m_IgnoreListenerPause;
-        [NonSerialized] bool m_Playing, m_Paused, m_PlayedOnAwake;
+        bool m_Loop, m_PlayOnAwake = true, m_IgnoreListenerPause;
+        [NonSerialized] bool m_Playing, m_PlayedOnAwake;
         [NonSerialized] float m_Time, m_OneShotLeft;
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool mute { get { return m_Mute; } set { m_Mute = value; } }
         public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
         public bool ignoreListenerPause { get { return m_IgnoreListenerPause; } set { m_IgnoreListenerPause = value; } }
         public bool isPlaying { get { return m_Playing || m_OneShotLeft > 0f; } }
-        public float time { get { return m_Time; } set { m_Time = Math.Max(0f, value); } }
 
         public void Play()
         {
             if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
             if (m_Clip == null) return;
-            if (!m_Paused) m_Time = 0f;
-            m_Paused = false;
+            m_Time = 0f;
             m_Playing = true;
         }
-        public void Stop() { m_Playing = false; m_Paused = false; m_Time = 0f; m_OneShotLeft = 0f; }
-        public void Pause() { if (m_Playing) { m_Playing = false; m_Paused = true; } }
+        public void Stop() { m_Playing = false; m_Time = 0f; m_OneShotLeft = 0f; }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip != null && isActiveAndEnabled) m_OneShotLeft = Math.Max(m_OneShotLeft, clip.length);
         }
 
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 
         internal override void EngineEnabled()
@@ -77,41 +72,27 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        bool m_Loop = true;
         float m_PlaybackSpeed = 1f;
-        [NonSerialized] bool m_Playing, m_Paused;
+        [NonSerialized] bool m_Playing;
 
         public bool isPlaying { get { return m_Playing; } }
-        public bool isPaused { get { return m_Paused; } }
-        public bool loop { get { return m_Loop; } set { m_Loop = value; } }
         public float playbackSpeed { get { return m_PlaybackSpeed; } set { m_PlaybackSpeed = value; } }
-        public void Play() { m_Playing = true; m_Paused = false; }
-        public void Play(bool withChildren) { Play(); }
-        public void Stop() { m_Playing = false; m_Paused = false; }
-        public void Stop(bool withChildren) { Stop(); }
-        public void Pause() { if (m_Playing) { m_Playing = false; m_Paused = true; } }
+        public void Play() { m_Playing = true; }
+        public void Stop() { m_Playing = false; }
         public void Clear() { }
-        public void Clear(bool withChildren) { }
     }
 
     public sealed class TrailRenderer : Component
     {
-        bool m_Enabled = true;
         float m_Time = 5f;
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public float time { get { return m_Time; } set { m_Time = value; } }
     }
 
     public sealed class Camera : Behaviour
     {
         Color m_BackgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
-        bool m_Orthographic;
-        float m_OrthographicSize = 5f, m_FieldOfView = 60f;
 
         public Color backgroundColor { get { return m_BackgroundColor; } set { m_BackgroundColor = value; } }
-        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
-        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
 
         // The first enabled camera on an active scene object tagged "MainCamera", else the first enabled one.
         public static Camera main

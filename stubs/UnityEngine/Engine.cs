@@ -25,7 +25,6 @@ namespace UnityEngine
         static bool s_NeedCompact;
         internal static List<KeyValuePair<string, Action>> s_Scenes = new List<KeyValuePair<string, Action>>();
         internal static string s_SceneName = "";
-        internal static int s_LevelIndex = -1;
         static string s_PendingLoad;
         static AsyncOperation s_PendingOp;
         internal static bool s_Quit;
@@ -56,7 +55,6 @@ namespace UnityEngine
             s_NeedCompact = false;
             s_Scenes = new List<KeyValuePair<string, Action>>();
             s_SceneName = "";
-            s_LevelIndex = -1;
             s_PendingLoad = null;
             s_PendingOp = null;
             s_Quit = false;
@@ -361,7 +359,6 @@ namespace UnityEngine
         internal static void Frame()
         {
             Time.s_FrameCount++;
-            Time.s_Realtime += Host.FrameTime;
             float dt = Host.FrameTime * Time.s_TimeScale;
             Time.s_Time += dt;
             Input.NextFrame();
@@ -708,7 +705,6 @@ namespace UnityEngine
             }
             Compact();
             s_SceneName = name;
-            s_LevelIndex = index;
             Build(s_Scenes[index].Value);
             foreach (GameObject go in s_Objects.ToArray())
                 SendMessage(go, "OnLevelWasLoaded", index, true, SendMessageOptions.DontRequireReceiver);

@@ -19,8 +19,6 @@ namespace UnityEngine
         internal virtual string NameImpl { get { return m_Name; } set { m_Name = value ?? ""; } }
         public string name { get { return NameImpl; } set { NameImpl = value; } }
 
-        public int GetInstanceID() { return m_InstanceID; }
-
         // Instantiate of a non-GameObject (an AudioClip...): a plain copy.
         internal Object CloneAsset()
         {
@@ -45,7 +43,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.DontDestroyOnLoad(target); }
         public static Object FindObjectOfType(Type type) { return Engine.FindObjectOfType(type); }
         public static Object[] FindObjectsOfType(Type type) { return Engine.FindObjectsOfType(type); }
@@ -66,7 +63,6 @@ namespace UnityEngine
         [NonSerialized] int m_Layer;
         [NonSerialized] string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -77,7 +73,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_Transform; } }
-        public GameObject gameObject { get { return this; } }
         public int layer { get { return m_Layer; } set { m_Layer = value; } }
         public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
         public bool CompareTag(string tag) { return m_Tag == tag; }
@@ -108,7 +103,6 @@ namespace UnityEngine
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -126,13 +120,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { Component c = GetComponent(typeof(T)); return (object)c == null ? default(T) : (T)(object)c; }
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> r = new List<Component>();
-            foreach (Component c in m_Components)
-                if (!c.m_Destroyed && type.IsInstanceOfType(c)) r.Add(c);
-            return r.ToArray();
-        }
         public T[] GetComponents<T>()
         {
             List<T> r = new List<T>();
@@ -187,26 +174,15 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return (object)m_GameObject != null ? m_GameObject.m_Transform : null; } }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-        public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
 
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
 
         // Engine hooks for built-in components (audio plays on awake, stops when disabled...).
         internal virtual void EngineEnabled() { }
@@ -235,13 +211,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return Engine.StartCoroutine(this, methodName, null, false); }
-        public Coroutine StartCoroutine(string methodName, object value) { return Engine.StartCoroutine(this, methodName, value, true); }
-        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName, null); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, null, routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, null, null); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     // A running coroutine; yielding it waits until it ends.

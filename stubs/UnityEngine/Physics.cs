@@ -8,20 +8,14 @@ namespace UnityEngine
     {
         internal Vector3 m_Velocity;
         Vector3 m_AngularVelocity;
-        bool m_IsKinematic, m_UseGravity;
-        float m_Mass = 1f;
+        bool m_IsKinematic;
         [NonSerialized] internal bool m_Sleeping;
 
         public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; m_Sleeping = false; } }
         public Vector3 angularVelocity { get { return m_AngularVelocity; } set { m_AngularVelocity = value; m_Sleeping = false; } }
         public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
-        public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
-        public float mass { get { return m_Mass; } set { m_Mass = value; } }
 
         public void Sleep() { m_Velocity = Vector3.zero; m_AngularVelocity = Vector3.zero; m_Sleeping = true; }
-        public void WakeUp() { m_Sleeping = false; }
-        public bool IsSleeping() { return m_Sleeping; }
-        public void AddForce(Vector3 force) { velocity = m_Velocity + force / (m_Mass > 0f ? m_Mass : 1f); }
     }
 
     public abstract class Collider : Component
@@ -37,25 +31,11 @@ namespace UnityEngine
         internal Vector3 AbsScale { get { Vector3 s = transform.lossyScale; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); } }
 
         public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
-
-        public Rigidbody attachedRigidbody
-        {
-            get
-            {
-                for (Transform t = transform; (object)t != null; t = t.parent)
-                {
-                    Rigidbody rb = t.GetComponent<Rigidbody>();
-                    if ((object)rb != null) return rb;
-                }
-                return null;
-            }
-        }
     }
 
     public sealed class BoxCollider : Collider
     {
         Vector3 m_Center = Vector3.zero, m_Size = Vector3.one;
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public Vector3 size { get { return m_Size; } set { m_Size = value; } }
         public override Bounds bounds { get { return new Bounds(WorldCenter(m_Center), Vector3.Scale(m_Size, AbsScale)); } }
     }
@@ -64,7 +44,6 @@ namespace UnityEngine
     {
         Vector3 m_Center = Vector3.zero;
         float m_Radius = 0.5f;
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
         public override Bounds bounds
         {
@@ -79,8 +58,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int AllLayers = -1;
-
         // The project's layer collision matrix (Unity keeps it in the physics settings): pairs of
         // layers whose colliders never meet, so no trigger message passes between them.
         static readonly HashSet<int> s_IgnoredLayers = new HashSet<int>();
@@ -94,8 +71,6 @@ namespace UnityEngine
         public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return s_IgnoredLayers.Contains(LayerPair(layer1, layer2)); }
         internal static void ResetLayerCollisions() { s_IgnoredLayers.Clear(); }
         static int LayerPair(int a, int b) { return a < b ? a * 32 + b : b * 32 + a; }
-
-        public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
 
         // Enabled colliders on active scene objects whose bounds meet the sphere and whose layer is in the mask.
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)

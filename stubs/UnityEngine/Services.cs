@@ -10,42 +10,32 @@ namespace UnityEngine
     public static class Time
     {
         internal static float s_DeltaTime, s_TimeScale = 1f, s_FixedDeltaTime = 0.02f;
-        internal static double s_Time, s_Realtime;
+        internal static double s_Time;
         internal static int s_FrameCount;
 
         internal static void Reset()
         {
             s_DeltaTime = 0f; s_TimeScale = 1f; s_FixedDeltaTime = 0.02f;
-            s_Time = 0; s_Realtime = 0; s_FrameCount = 0;
+            s_Time = 0; s_FrameCount = 0;
         }
 
         public static float deltaTime { get { return s_DeltaTime; } }
         public static float fixedDeltaTime { get { return s_FixedDeltaTime; } set { s_FixedDeltaTime = Math.Max(value, 0.0001f); } }
         public static float time { get { return (float)s_Time; } }
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Math.Max(0f, value); } }
-        public static float realtimeSinceStartup { get { return (float)s_Realtime; } }
         public static int frameCount { get { return s_FrameCount; } }
     }
 
     public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 
     public static class Application
     {
         public static string persistentDataPath { get; internal set; }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying { get { return true; } }
-        public static string loadedLevelName { get { return Engine.s_SceneName; } }
-        public static int loadedLevel { get { return Engine.s_LevelIndex; } }
-
-        public static void LoadLevel(string name) { Engine.RequestLoad(name); }
-        public static void LoadLevel(int index) { Engine.RequestLoad(SceneAt(index)); }
         public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name); }
-        public static AsyncOperation LoadLevelAsync(int index) { return Engine.RequestLoad(SceneAt(index)); }
-        static string SceneAt(int i) { return i >= 0 && i < Engine.s_Scenes.Count ? Engine.s_Scenes[i].Key : "#" + i; }
 
         public static void Quit() { Engine.s_Quit = true; }
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
@@ -91,9 +81,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return s_Current.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_Previous.Contains(key) && !s_Current.Contains(key); }
-        public static bool anyKey { get { return s_Current.Count > 0; } }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
 
         public static float GetAxis(string axisName)
         {
@@ -101,7 +88,6 @@ namespace UnityEngine
             if (axisName == "Vertical") return Axis(KeyCode.UpArrow, KeyCode.W, KeyCode.DownArrow, KeyCode.S);
             return 0f;
         }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
         static float Axis(KeyCode pos1, KeyCode pos2, KeyCode neg1, KeyCode neg2)
         {
@@ -115,25 +101,15 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(Text(message)); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + Text(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + Text(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
         public static void Break() { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
         static string Text(object m) { return m == null ? "Null" : m.ToString(); }
     }
 
     public static class Gizmos
     {
-        public static Color color { get; set; } = Color.white;
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
     // Key/value pairs in "PlayerPrefs.txt" under persistentDataPath, one "kind<TAB>key<TAB>value" a line, written on each change.
@@ -191,18 +167,8 @@ namespace UnityEngine
         static void Set(string key, object value) { s_Values[key] = value; Save(); }
         static T Get<T>(string key, T def) { object v; return s_Values.TryGetValue(key, out v) && v is T t ? t : def; }
 
-        public static string GetString(string key) { return Get(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-        public static int GetInt(string key) { return Get(key, 0); }
-        public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-        public static void SetInt(string key, int value) { Set(key, value); }
-        public static float GetFloat(string key) { return Get(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
-        public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (s_Values.Remove(key)) Save(); }
-        public static void DeleteAll() { s_Values.Clear(); Save(); }
     }
 
     public struct LayerMask
@@ -213,12 +179,6 @@ namespace UnityEngine
             { "Patient", 8 }, { "Cell", 9 }, { "Boundary", 10 }, { "Enemy", 11 }, { "Faded", 12 },
             { "Floor", 13 }, { "Projectile", 14 }, { "Player", 15 },
         };
-        static readonly Dictionary<int, string> s_Seen = new Dictionary<int, string>();
-
-        int m_Mask;
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-        public static implicit operator int(LayerMask m) { return m.m_Mask; }
-        public static implicit operator LayerMask(int v) { LayerMask m = new LayerMask(); m.m_Mask = v; return m; }
 
         // Fixed numbers for the names the scripts use; any other name a stable hash into 16..31.
         public static int NameToLayer(string layerName)
@@ -229,26 +189,7 @@ namespace UnityEngine
             uint h = 2166136261;
             foreach (char c in layerName) { h ^= c; h *= 16777619; }
             n = 16 + (int)(h % 16);
-            lock (s_Seen) if (!s_Seen.ContainsKey(n)) s_Seen[n] = layerName;
             return n;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            foreach (KeyValuePair<string, int> kv in s_Fixed) if (kv.Value == layer) return kv.Key;
-            string s;
-            lock (s_Seen) return s_Seen.TryGetValue(layer, out s) ? s : "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int l = NameToLayer(name);
-                if (l >= 0) mask |= 1 << l;
-            }
-            return mask;
         }
     }
 }

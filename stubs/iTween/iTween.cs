@@ -100,12 +100,6 @@ public class iTween : MonoBehaviour
 		StopWhere(go, name, true);
 	}
 
-	// Stops (without completing) every tween on the object.
-	public static void Stop(GameObject go)
-	{
-		StopWhere(go, null, false);
-	}
-
 	static void StopWhere(GameObject go, string name, bool byName)
 	{
 		if (go == null)
