@@ -392,11 +392,11 @@ namespace Player
             fx.contact.AddComponent<TweenColor>();
             Expire(fx.contact, 0.3f);
 
-            fx.explosion = Effect("Explosion", "Explosion", 0.5f);
-            fx.ghost = Effect("Ghost", "Ghost", 1f);
+            fx.explosion = Kit.Effect("Explosion", "ExplosionSprite", "Explosion", 0.5f);
+            fx.ghost = Kit.Effect("Ghost", "GhostSprite", "Ghost", 1f);
             AudioSource ghostSound = fx.ghost.AddComponent<AudioSource>();
             ghostSound.clip = Kit.Clip("ghost", 1f);
-            fx.neutralized = Effect("NeutralizedEffect", "Sparkle", 0.5f);
+            fx.neutralized = Kit.Effect("NeutralizedEffect", "NeutralizedEffectSprite", "Sparkle", 0.5f);
 
             fx.pointPopup = Kit.Prefab("PointPopup");
             fx.pointPopup.AddComponent<UILabel>();
@@ -442,15 +442,6 @@ namespace Player
             pill.energyMod = energy;
             pill.moodMod = mood;
             pill.contactEffect = contact;
-            return go;
-        }
-
-        /// <summary>A one-sprite effect that removes itself after its time.</summary>
-        static GameObject Effect(string name, string sprite, float time)
-        {
-            GameObject go = Kit.Prefab(name);
-            Kit.Sprite(name + "Sprite", go, sprite);
-            Expire(go, time);
             return go;
         }
 

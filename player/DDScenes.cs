@@ -48,13 +48,7 @@ namespace Player
             Host.AddScene("DD_Leaderboards", DDMenuScenes.BuildLeaderboards);
             Host.AddScene("DD_Store", DDMenuScenes.BuildStore);
             Host.AddScene("DD_Options", DDMenuScenes.BuildOptions);
-            Host.Build(BuildBoot);
-            // The boot scene's first frame: GameManager.Start loads the settings and starts the
-            // managers before the first screen is loaded.
-            Host.Frame();
-            Host.LoadScene("DD_MainMenu");
-            Host.Frame();
-            Host.Frame();
+            Kit.Boot(BuildBoot, "DD_MainMenu");
         }
 
         /// <summary>The billing catalogue (what Unibill's inventory file would list).</summary>

@@ -200,13 +200,13 @@ namespace Player
         static void MakePrefabs()
         {
             if (s_KnifeEffect != null) return;
-            s_KnifeEffect = Effect("ThrowingKnifeEffect", "KnifeBlood", 1f);
+            s_KnifeEffect = Kit.Effect("ThrowingKnifeEffect", "Sprite", "KnifeBlood", 1f);
             s_KnifeEffect.AddComponent<ParticleSystem>();
-            s_YinYangEffect = Effect("YinYangEffect", "YinYang", 1f);
+            s_YinYangEffect = Kit.Effect("YinYangEffect", "Sprite", "YinYang", 1f);
             s_YinYangEffect.AddComponent<TrailRenderer>();
-            s_ShockwaveEffect = Effect("ShockwaveEffect", "ShockwaveBlood", 1f);
+            s_ShockwaveEffect = Kit.Effect("ShockwaveEffect", "Sprite", "ShockwaveBlood", 1f);
             s_ShockwaveEffect.AddComponent<ParticleSystem>();
-            s_Blood = Effect("BloodEffect", "Blood", 1f);
+            s_Blood = Kit.Effect("BloodEffect", "Sprite", "Blood", 1f);
             s_Blood.AddComponent<ParticleSystem>();
 
             s_Bottle = Kit.Prefab("Bottle");
@@ -218,15 +218,6 @@ namespace Player
             s_Miss = Kit.Prefab("Miss");
             s_Miss.AddComponent<TimedDestruction>().delayTime = 0.5f;
             Kit.Sprite("Sprite", s_Miss, "Miss");
-        }
-
-        /// <summary>A death effect: a sprite that the factory destroys after its time.</summary>
-        static GameObject Effect(string name, string sprite, float time)
-        {
-            GameObject go = Kit.Prefab(name);
-            go.AddComponent<TimedFactoryDestruction>().delayTime = time;
-            Kit.Sprite("Sprite", go, sprite);
-            return go;
         }
     }
 }

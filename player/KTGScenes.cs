@@ -28,13 +28,7 @@ namespace Player
             Host.AddScene(OptionsScene, BuildOptions);
             Host.AddScene("KTG_Gameplay", KTGGameplayScene.BuildClassic);
             Host.AddScene("KTG_GameplaySuper", KTGGameplayScene.BuildSuper);
-            Host.Build(BuildBoot);
-            // The boot scene's first frame: GameManager.Start loads the settings and starts the
-            // managers before the first screen is loaded.
-            Host.Frame();
-            Host.LoadScene("KTG_MainMenu");
-            Host.Frame();
-            Host.Frame();
+            Kit.Boot(BuildBoot, "KTG_MainMenu");
         }
 
         // ---- boot ----

@@ -80,6 +80,26 @@ namespace Player
             return clips;
         }
 
+        /// <summary>A one-sprite effect prefab that the factory removes after its time.</summary>
+        public static GameObject Effect(string name, string spriteObject, string sprite, float time)
+        {
+            GameObject go = Prefab(name);
+            go.AddComponent<TimedFactoryDestruction>().delayTime = time;
+            Sprite(spriteObject, go, sprite);
+            return go;
+        }
+
+        /// <summary>What the player does at start: the boot objects, their first frame (GameManager.Start
+        /// loads the settings and starts the managers), then the first screen and its first frames.</summary>
+        public static void Boot(System.Action buildBoot, string firstScene)
+        {
+            Host.Build(buildBoot);
+            Host.Frame();
+            Host.LoadScene(firstScene);
+            Host.Frame();
+            Host.Frame();
+        }
+
         /// <summary>An object that belongs to no scene and is only cloned.</summary>
         public static GameObject Prefab(string name)
         {
