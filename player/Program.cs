@@ -29,6 +29,7 @@ namespace Player
             {
                 Console.Write(Commands.Run(line));
             }
+            Application.Quit(); // the end of input closes the game as a quit does
             return 0;
         }
 

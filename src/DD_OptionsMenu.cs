@@ -115,6 +115,7 @@ public class DD_OptionsMenu : MenuBase
 	public void SignInPressed()
 	{
 		GoogleGamesManager.SignIn();
+		GameManager.SignedIn(GoogleGamesManager.IsSignedIn());
 		// Sign-in may finish after this call returns; Update corrects the buttons every frame
 		// either way.
 		if (GoogleGamesManager.IsSignedIn())
@@ -127,6 +128,7 @@ public class DD_OptionsMenu : MenuBase
 	public void SignOutPressed()
 	{
 		GoogleGamesManager.SignOut();
+		GameManager.SignedIn(GoogleGamesManager.IsSignedIn());
 		if (!GoogleGamesManager.IsSignedIn())
 		{
 			signInButton.SetActive(true);

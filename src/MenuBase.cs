@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// Base of every menu. Keeps the selected option (optionObjects, marked by the cursor), moves it
-/// with the Up/W and Down/S keys and accepts it with E, Space or Return. Buttons reach
-/// OptionSelected through UISendIntMessageOnClick.
+/// with the Up/W and Down/S keys and accepts it with E, Space or Return, unless its button is
+/// locked. Buttons reach OptionSelected through UISendIntMessageOnClick.
 public abstract class MenuBase : MonoBehaviour
 {
 	public GameObject[] optionObjects; // the selectable options, in option order
@@ -54,7 +54,7 @@ public abstract class MenuBase : MonoBehaviour
 				ChangeSelected(Wrap(curSelection + 1));
 		}
 
-		if (Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.Return))
+		if ((Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.Return)) && CanAccept(curSelection))
 			OptionSelected(curSelection);
 	}
 
@@ -66,6 +66,16 @@ public abstract class MenuBase : MonoBehaviour
 	{
 		curSelection = s;
 		MarkSelected();
+	}
+
+	// An option whose button has its collider off (a locked button) cannot be clicked, so its key
+	// does not accept it either.
+	private bool CanAccept(int s)
+	{
+		if (optionObjects == null || s < 0 || s >= optionObjects.Length || optionObjects[s] == null)
+			return true;
+		Collider c = optionObjects[s].collider;
+		return c == null || c.enabled;
 	}
 
 	// The selection index wrapped into the option range.

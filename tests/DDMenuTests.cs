@@ -162,6 +162,26 @@ namespace Tests
             Assert.True(Shown(g, "SignOut"));
         }
 
+        [Fact]
+        public void SignInFromLeaderboardsIsKeptByTheQuit()
+        {
+            Game g = new Game("DD");
+            g.Do("click HighScores", "click Global", "click Yes", "wait 0.1", "quit");
+            // The leaderboards do not record the sign-in; the quit does.
+            g.Restart();
+            Assert.True(NerdGPG.Instance().isSignedIn());
+        }
+
+        [Fact]
+        public void SignOutInOptionsStaysOutAfterBackToTheMainMenu()
+        {
+            Game g = new Game("DD");
+            g.Do("click SignIn", "wait 0.1", "click Options", "click SignOut", "click Back", "wait 0.1");
+            Assert.Equal("DD_MainMenu", Host.SceneName);
+            Assert.False(GoogleGamesManager.IsSignedIn());
+            Assert.True(Shown(g, "SignIn"));
+        }
+
         // ---- game mode menu ----
 
         [Fact]
@@ -204,6 +224,9 @@ namespace Tests
             Assert.Equal("Survival Flatline", Text(g, "ModeName"));
             Assert.Contains("Maximum Clearance Pass", Text(g, "PassNeededLabel"));
             Assert.Contains("cannot be tapped", g.Do("click Start"));
+            Assert.Equal("DD_GameModeMenu", Host.SceneName);
+            // Nor is it started by the keys (Start is the second option).
+            g.Do("key DownArrow", "key Return", "wait 0.1");
             Assert.Equal("DD_GameModeMenu", Host.SceneName);
 
             g.Do("click BuyPass", "wait 0.1");

@@ -37,7 +37,7 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name); }
 
-        public static void Quit() { Engine.s_Quit = true; }
+        public static void Quit() { Engine.Quit(); }
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
     }
 
