@@ -213,12 +213,13 @@ namespace Player
 
         // ---- how to play ----
 
+        // Placeholder page texts: the real pages are art that is not here.
         static readonly string[][] Topics =
         {
-            new[] { "Controls", "CONTROLS", "LEFT AND RIGHT TURN THIS GUY.", "ESCAPE PAUSES THE GAME." },
-            new[] { "Powerups", "POWERUPS", "RED, ORANGE, YELLOW, GREEN, BLUE, PURPLE.", "THE YIN YANG." },
-            new[] { "Guys", "GUYS", "NORMAL GUYS WALK AWAY, SAD GUYS WALK TO YOU.", "ANGRY GUYS DRINK AND CHARGE.", "MANIC GUYS TURN AT RANDOM." },
-            new[] { "SpecialGuys", "SPECIAL GUYS", "RICH GUYS RUN AWAY AND DROP COINS.", "COOL GUYS MOVE IN A FLOCK.", "SHY GUYS FADE AWAY." },
+            new[] { "Controls", "CONTROLS", "CONTROLS PAGE", "CONTROLS PAGE" },
+            new[] { "Powerups", "POWERUPS", "POWERUPS PAGE", "POWERUPS PAGE" },
+            new[] { "Guys", "GUYS", "GUYS PAGE", "GUYS PAGE", "GUYS PAGE" },
+            new[] { "SpecialGuys", "SPECIAL GUYS", "SPECIAL GUYS PAGE", "SPECIAL GUYS PAGE", "SPECIAL GUYS PAGE" },
         };
 
         static void BuildHowToPlay()

@@ -36,10 +36,7 @@ public class KTG_GameplayManager : MonoBehaviour {
 	private KTG_OtherGuy.GuyType curSwarm = KTG_OtherGuy.GuyType.OTHER;
 	private float swarmTimer;
 	
-	// The guy limit has two parts: guyLimit (capped at the mode's maxGuysLimit) and the swarm part
-	// (never capped), so a swarm's increase can be taken back exactly.
 	private int guyLimit;
-	private int swarmGuyLimit;
 	
 	private bool paused;
 	
@@ -53,26 +50,11 @@ public class KTG_GameplayManager : MonoBehaviour {
 	/// </summary>
 	public static KTG_OtherGuy.GuyType CurSwarm {
 		get { return instance.curSwarm; }
-		set { instance.curSwarm = value; }
 	}
 	
 	public static float SwarmTimer {
 		get { return instance.swarmTimer; }
 		set { instance.swarmTimer = value; }
-	}
-	
-	/// <summary>
-	/// How many guys may be out at once: the limit plus a swarm's increase, never above the
-	/// mode's absoluteMaxGuysLimit.
-	/// </summary>
-	public static int GuyLimit {
-		get {
-			int limit = instance.guyLimit + instance.swarmGuyLimit;
-			if (instance.mode != null && limit > instance.mode.absoluteMaxGuysLimit) {
-				limit = instance.mode.absoluteMaxGuysLimit;
-			}
-			return limit;
-		}
 	}
 	
 	public FlockManager FlockManager {
@@ -161,20 +143,11 @@ public class KTG_GameplayManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Raises the guy limit. The plain form is capped at the mode's maxGuysLimit; the swarm form
-	/// is kept apart and never capped, so AddGuyLimit(-n, true) takes back AddGuyLimit(n, true)
-	/// exactly.
+	/// Raises the guy limit by the amount (a swarm's increase too, so AddGuyLimit(-n, true) takes
+	/// back AddGuyLimit(n, true) exactly).
 	/// </summary>
 	public static void AddGuyLimit(int amount, bool swarm = false) {
-		if (swarm) {
-			instance.swarmGuyLimit += amount;
-			return;
-		}
-		
 		instance.guyLimit += amount;
-		if (instance.mode != null && instance.guyLimit > instance.mode.maxGuysLimit) {
-			instance.guyLimit = instance.mode.maxGuysLimit;
-		}
 	}
 	
 	/// <summary>

@@ -234,29 +234,65 @@ namespace Tests
         }
 
         [Fact]
-        public void RotationalShake_Shaking_TurnsAboutItsOriginAndReturns()
+        public void RotationalShake_ShakingOrActivatedLater_TurnsAboutItsOriginAndReturns()
         {
-            RotationalShake shake = null;
+            RotationalShake[] bells = new RotationalShake[2];
             Host.Build(() =>
             {
-                shake = Kit.Add<RotationalShake>("Bell");
-                shake.minShakeBounds = new Vector3(0, 0, -10);
-                shake.maxShakeBounds = new Vector3(0, 0, 10);
-                shake.shakeSpeed = 200;
-                shake.shakeDuration = 0.5f;
-                shake.shaking = true;
+                for (int b = 0; b < 2; b++)
+                {
+                    bells[b] = Kit.Add<RotationalShake>("Bell" + b);
+                    bells[b].minShakeBounds = new Vector3(0, 0, -10);
+                    bells[b].maxShakeBounds = new Vector3(0, 0, 10);
+                    bells[b].shakeSpeed = 200;
+                    bells[b].shakeDuration = 0.5f;
+                }
+                bells[0].shaking = true;
             });
-            float farthest = 0;
+            // Bell1 is placed idle: its first frame sets its still unset origin; then it is started.
+            Host.Frame();
+            bells[1].Activate();
+            float[] farthest = new float[2];
             for (int i = 0; i < 12; i++)
             {
                 Host.Frame();
-                farthest = Math.Max(farthest, Quaternion.Angle(Quaternion.identity, shake.transform.rotation));
+                for (int b = 0; b < 2; b++)
+                    farthest[b] = Math.Max(farthest[b], Quaternion.Angle(Quaternion.identity, bells[b].transform.rotation));
             }
-            Assert.True(farthest > 1f, "it turned");
-
             Host.Run(3f);
-            Assert.False(shake.enabled);
-            Assert.True(Quaternion.Angle(Quaternion.identity, shake.transform.rotation) < 0.01f);
+            for (int b = 0; b < 2; b++)
+            {
+                Assert.True(farthest[b] > 1f, "it turned");
+                Assert.False(bells[b].enabled);
+                Assert.True(Quaternion.Angle(Quaternion.identity, bells[b].transform.rotation) < 0.01f);
+            }
+        }
+
+        [Fact]
+        public void FillColorSwitch_CyclesTheAddedColoursAtItsCurrentDelay()
+        {
+            Color black = new Color(0, 0, 0), red = new Color(1, 0, 0), blue = new Color(0, 0, 1);
+            Camera cam = null;
+            FillColorSwitch fill = null;
+            Host.Build(() =>
+            {
+                cam = Kit.Add<Camera>("Camera");
+                cam.backgroundColor = black;
+                fill = cam.gameObject.AddComponent<FillColorSwitch>();
+                fill.maxLength = 3;
+            });
+            Host.Frame();
+            fill.AddColor(red);
+            fill.AddColor(blue);
+            // as KTG's modes do when This Guy speeds up: a shorter hold than maxSwitchDelay
+            fill.curSwitchDelay = 0.2f;
+            List<Color> seen = new List<Color> { cam.backgroundColor };
+            for (int i = 0; i < 60; i++)
+            {
+                Host.Frame();
+                if (cam.backgroundColor != seen[seen.Count - 1]) seen.Add(cam.backgroundColor);
+            }
+            Assert.Equal(new[] { black, red, blue, black, red, blue }, seen.GetRange(0, 6));
         }
 
         [Fact]
@@ -541,9 +577,12 @@ namespace Tests
             Host.Build(() => { cache = Pool(out coin, 2); });
             GameObject a = Factory.Instantiate(coin);
             GameObject b = Factory.Instantiate(coin);
+            Factory.Destroy(a);
+            Assert.Same(a, Factory.Instantiate(coin));
+            // All in use: b, handed out before a came back, is the oldest.
             GameObject c = Factory.Instantiate(coin);
             Assert.NotSame(a, b);
-            Assert.Same(a, c);
+            Assert.Same(b, c);
             Assert.Equal(2, ActiveNamed("Coin(Clone)"));
             Assert.Equal(2, Host.Objects.FindAll(o => o.name == "Coin(Clone)").Count);
         }

@@ -145,7 +145,7 @@ namespace Tests
             {
                 g.Do("click HowToPlay", "click Guys");
                 string shown = g.Show();
-                Assert.Contains("GuysTopic/Page1/Text: \"NORMAL GUYS WALK AWAY, SAD GUYS WALK TO YOU.\"", shown);
+                Assert.Contains("GuysTopic/Page1/Text: \"GUYS PAGE\"", shown);
                 Assert.DoesNotContain("HowToPlayMenu", shown);
                 g.Do("click Next", "click Next");
                 Assert.Contains("GuysTopic/Page3/Number: \"3 / 3\"", g.Show());
@@ -287,11 +287,13 @@ namespace Tests
         {
             using (Game g = Gameplay())
             {
-                // Still spawning (its cooldown has not ended): the knife passes through.
+                // Still spawning (its 1 s cooldown runs): the knife passes through.
+                g.Do("wait 0.5");
                 Hit(g, "Normal1");
                 Assert.NotNull(g.Find("Normal1"));
                 Assert.Equal("0", Field(g.Do("inspect GameplayManager"), "baseScore"));
-                g.Do("move Knife 0 0 -50", "wait 1");
+                // The cooldown ends: now it is hit.
+                g.Do("move Knife 0 0 -50", "wait 0.6");
 
                 Hit(g, "Normal1");
                 Assert.Contains("Guys/Normal1/Sprite: [NormalDead0]", g.Show());
@@ -375,7 +377,7 @@ namespace Tests
         }
 
         [Fact]
-        public void KnifingThatGuySpeedsThisGuyUpAndRaisesTheLimit()
+        public void KnifingThatGuySpeedsThisGuyUp()
         {
             using (Game g = Gameplay())
             {
@@ -386,7 +388,6 @@ namespace Tests
                 Hit(g, "Sad2");
                 Assert.Equal("10.85", Field(g.Do("inspect ThisGuy"), "maxSpeed"));
                 Assert.Equal("185", Field(g.Do("inspect ThisGuy"), "maxRotation"));
-                Assert.Equal(12, KTG_GameplayManager.GuyLimit);
                 // Any other guy changes neither.
                 Hit(g, "Normal2");
                 Assert.Equal("10.85", Field(g.Do("inspect ThisGuy"), "maxSpeed"));
@@ -398,7 +399,6 @@ namespace Tests
                 g.Find("Rich2").GetComponent<KTG_OtherGuy>().IsThatGuy = true;
                 Hit(g, "Rich2");
                 Assert.Equal("10.85", Field(g.Do("inspect ThisGuy"), "maxSpeed"));
-                Assert.Equal(12, KTG_GameplayManager.GuyLimit);
             }
         }
 

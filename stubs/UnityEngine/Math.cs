@@ -149,7 +149,7 @@ namespace UnityEngine
             return d;
         }
 
-        static Quaternion Normalized(Quaternion q)
+        internal static Quaternion Normalized(Quaternion q)
         {
             float m = (float)Math.Sqrt(Dot(q, q));
             if (m < 1E-06f) return identity;
