@@ -35,6 +35,8 @@ namespace Tests
         /// <summary>Main menu, Play, Next (n times), Start; loading and the countdown are over.</summary>
         static Game Play(Game g = null, int next = 0)
         {
+            // The same grids each run: some draws take too long to offer the patients a test needs.
+            UnityEngine.Random.seed = 7;
             g = g ?? new Game("DD");
             if (Host.SceneName != "DD_GameModeMenu") g.Do("click Play");
             for (int i = 0; i < next; i++) g.Do("click Next", "wait 0.4");
