@@ -54,7 +54,7 @@ public abstract class MenuBase : MonoBehaviour
 				ChangeSelected(Wrap(curSelection + 1));
 		}
 
-		if ((Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.Return)) && CanAccept(curSelection))
+		if ((Input.GetKeyDown(KeyCode.E) || Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.Return)) && CanAccept())
 			OptionSelected(curSelection);
 	}
 
@@ -70,12 +70,21 @@ public abstract class MenuBase : MonoBehaviour
 
 	// An option whose button has its collider off (a locked button) cannot be clicked, so its key
 	// does not accept it either.
-	private bool CanAccept(int s)
+	private bool CanAccept()
 	{
-		if (optionObjects == null || s < 0 || s >= optionObjects.Length || optionObjects[s] == null)
+		GameObject option = SelectedOption();
+		if (option == null)
 			return true;
-		Collider c = optionObjects[s].collider;
+		Collider c = option.collider;
 		return c == null || c.enabled;
+	}
+
+	// The selected option's object; null when there is none.
+	private GameObject SelectedOption()
+	{
+		if (optionObjects == null || curSelection < 0 || curSelection >= optionObjects.Length)
+			return null;
+		return optionObjects[curSelection];
 	}
 
 	// The selection index wrapped into the option range.
@@ -87,10 +96,9 @@ public abstract class MenuBase : MonoBehaviour
 
 	private void MarkSelected()
 	{
-		if (cursor == null || optionObjects == null)
+		GameObject option = SelectedOption();
+		if (cursor == null || option == null)
 			return;
-		if (curSelection < 0 || curSelection >= optionObjects.Length || optionObjects[curSelection] == null)
-			return;
-		cursor.transform.position = optionObjects[curSelection].transform.position;
+		cursor.transform.position = option.transform.position;
 	}
 }
