@@ -74,9 +74,9 @@ public class KTG_Guy : MonoBehaviour {
 	}
 	
 	public virtual void Pause(bool pause) {
-		// Every override in this file enables on false; KTG_OtherGuy overrides this with the
-		// opposite mapping.
-		enabled = pause;
+		// True means paused: the behaviour is disabled on true and enabled again on false, as in
+		// KTG_OtherGuy's override.
+		enabled = !pause;
 	}
 
 	protected void FixedUpdate () {

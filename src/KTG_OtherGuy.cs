@@ -337,7 +337,7 @@ public abstract class KTG_OtherGuy : KTG_Guy {
 		if (alive) {
 			enabled = !pause;
 			spawnCD.enabled = !pause;
-			if (!pause) {
+			if (pause) {
 				backupVelocity = rigidbody.velocity;
 				rigidbody.velocity = Vector3.zero;
 				rigidbody.Sleep();

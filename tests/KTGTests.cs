@@ -430,6 +430,30 @@ namespace Tests
         }
 
         [Fact]
+        public void PausingAGuyStopsHimAndResumingGivesHisSpeedBack()
+        {
+            using (Game g = new Game("KTG"))
+            {
+                Transform guy = g.Find("ThisGuy").transform;
+                float heading = guy.eulerAngles.y;
+                g.Do("send ThisGuy Pause true", "hold LeftArrow 1");
+                Assert.Equal(0f, Mathf.DeltaAngle(heading, guy.eulerAngles.y), 1);
+                g.Do("send ThisGuy Pause false", "hold LeftArrow 1");
+                Assert.True(Mathf.DeltaAngle(heading, guy.eulerAngles.y) < -5f);
+            }
+            using (Game g = Gameplay())
+            {
+                // At his top speed (6), then paused: he stands still.
+                g.Do("wait 1.5", "send Normal1 Pause true");
+                Vector3 p = g.Find("Normal1").transform.position;
+                g.Do("wait 1");
+                Assert.Equal(p, g.Find("Normal1").transform.position);
+                g.Do("send Normal1 Pause false");
+                Assert.True(g.Find("Normal1").rigidbody.velocity.magnitude > 5f);
+            }
+        }
+
+        [Fact]
         public void ClickingThatGuyDashesThisGuyToHim()
         {
             using (Game g = Gameplay())
