@@ -103,6 +103,8 @@ public class KTG_HighScoreMenu : MenuBase {
                 // the same score again.
                 GameManager.instance.transferData[0] = "Clear";
             }
+            else // A score already offered (marked Clear): the menu opens as from the main menu
+                SetGame(KTG_GameMode.GameType.SUPER);
         }
         else // If we're coming from the menu, initialize Sharpened mode high scores
         {
@@ -221,12 +223,13 @@ public class KTG_HighScoreMenu : MenuBase {
     // This function writes new high scores into our highscore board
     void WriteNewHighScores(int startIndex)
     {
-        // WriteNewHighScores writes no prefix before the entries, unlike WriteHighScores.
+        // The prefix goes first, as in WriteHighScores, so the next load keeps these entries.
         Debug.Log("Start Index: " + startIndex);
 
         // We create a new Writable stream just like we do to write out high score files
         System.IO.Stream stream = new System.IO.FileStream(Application.persistentDataPath + "/" + highScoresFile, System.IO.FileMode.Create);
         System.IO.BinaryWriter bw = new System.IO.BinaryWriter(stream);
+        bw.Write(highScorePrefix);
 
         // Default scores repeat in a pattern: rows from startIndex get 10000, 20000 up to 100000,
         // then start again at 10000.
