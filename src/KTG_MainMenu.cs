@@ -65,6 +65,9 @@ public class KTG_MainMenu : MenuBase {
 		//  to do anything. We don't want to screw any of this up for them.
 		if(GameManager.instance && GameManager.instance.gameObject.activeSelf) // if there is a game object to act onto, it
 		{
+			// Make sure the audio is aight
+			GameManager.instance.audio.volume = 1f;
+			
 			// The title music restarts only when another clip was playing; coming back from a menu
 			// scene keeps the song going.
 			if(GameManager.instance.audio.clip != KTG_SoundBank.instance.titleMusic) // be sure that our silly songs are amimdst themselves
@@ -78,9 +81,6 @@ public class KTG_MainMenu : MenuBase {
 				GameManager.instance.audio.Play();
 			}
 		}
-		
-		// Make sure the audio is aight
-		GameManager.instance.audio.volume = 1f;
 		
 		// hide the title effect until the intro has played
 		titleEffect.SetActive(false);
