@@ -182,6 +182,12 @@ public class KTG_AngryGuy : KTG_OtherGuy {
 	public override void StartSpawn ()
 	{
 		bottleInstance = null;
+		// A guy that died winding up or charging comes back walking at his own top speed.
+		if (isCharging) {
+			maxSpeed = defaultMaxSpeed;
+		}
+		isCharging = false;
+		chargeTimer = 0f;
 		
 		base.StartSpawn ();
 	}
