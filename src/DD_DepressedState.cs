@@ -48,9 +48,8 @@ public class DD_DepressedState : DD_PatientState
 
 		}
 		
-		// Runs even after a change of state, so a pill that is an upper and also a downer or sad
-		// can start death after calling StopDying.
-		if(pill.IsDowner() || pill.IsSad())
+		// Only a pill that changed no state above starts death, as the preview shows.
+		if((pill.IsDowner() || pill.IsSad()) && patient.curState == this)
 		{
 			patient.StartDying();
 		}

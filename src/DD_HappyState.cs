@@ -30,8 +30,8 @@ public class DD_HappyState : DD_PatientState {
 	}
 
 	/// <summary>
-	/// Applies a pill's transition; a happy pill moves the patient further out and also starts the
-	/// dying countdown.
+	/// Applies a pill's transition; a happy pill that moves the patient nowhere starts the dying
+	/// countdown.
 	/// </summary>
 	public override void PillEffect(DD_Pill pill)
 	{
@@ -64,8 +64,8 @@ public class DD_HappyState : DD_PatientState {
 			}
 		}
 
-		// Runs after any transition above, so a happy upper both becomes MANIC and starts dying.
-		if(pill.IsHappy())
+		// Only when no transition above ran, so a happy upper just becomes MANIC.
+		if(pill.IsHappy() && patient.curState == this)
 		{
 			patient.StartDying();
 		}

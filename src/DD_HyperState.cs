@@ -59,9 +59,8 @@ public class DD_HyperState : DD_PatientState {
 			}
 		}
 		
-		// An upper worsens the state further, so it also starts the dying countdown after the
-		// transition.
-		if(pill.IsUpper())
+		// An upper that changed no state above starts the dying countdown.
+		if(pill.IsUpper() && patient.curState == this)
 		{
 			patient.StartDying();
 		}

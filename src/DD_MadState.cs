@@ -50,8 +50,8 @@ public class DD_MadState : DD_PatientState {
 		}
 		
 		
-		// A sad downer first moves to SAD, then still starts dying here because IsSad is true.
-		if(pill.IsUpper() || pill.IsSad())
+		// Only a pill that changed no state above starts dying, so a sad downer just moves to SAD.
+		if((pill.IsUpper() || pill.IsSad()) && patient.curState == this)
 		{
 			patient.StartDying();
 		}

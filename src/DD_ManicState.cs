@@ -47,8 +47,9 @@ public class DD_ManicState : DD_PatientState {
 			}
 		}
 		
-		// A happy downer moves to HAPPY above, then still starts dying here.
-		if(pill.IsUpper() || pill.IsHappy())
+		// Only a pill that changed no state above starts dying, so a happy downer just moves to
+		// HAPPY, as the preview shows.
+		if((pill.IsUpper() || pill.IsHappy()) && patient.curState == this)
 		{
 			patient.StartDying();
 		}
@@ -75,9 +76,8 @@ public class DD_ManicState : DD_PatientState {
 		
 		if(pill.IsUpper() || pill.IsHappy())
 		{
-			// This inner test lets a happy pill that is not an upper skip START_DYING and be shown
-			// as DIE.
-			if(pill.IsUpper() || pill.IsSad())
+			// When already dying, this falls through to DIE.
+			if(pill.IsUpper() || pill.IsHappy())
 			{
 				if(!patient.IsDying)
 				{

@@ -56,8 +56,8 @@ public class DD_SadState : DD_PatientState {
 			}
 		}
 
-		// A sad pill deepens the state and also starts the dying countdown after its transition.
-		if(pill.IsSad())
+		// A sad pill that changed no state above starts the dying countdown.
+		if(pill.IsSad() && patient.curState == this)
 		{
 			patient.StartDying();
 		}

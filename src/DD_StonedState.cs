@@ -47,8 +47,9 @@ public class DD_StonedState : DD_PatientState {
 			}
 		}
 		
-		// A happy upper moves to HAPPY above, then starts dying because IsHappy is true.
-		if(pill.IsDowner() || pill.IsHappy())
+		// Only a pill that changed no state above starts dying, so a happy upper just moves to
+		// HAPPY.
+		if((pill.IsDowner() || pill.IsHappy()) && patient.curState == this)
 		{
 			patient.StartDying();
 		}

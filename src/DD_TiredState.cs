@@ -56,8 +56,8 @@ public class DD_TiredState : DD_PatientState {
 			}
 		}
 
-		// A downer worsens the state and also starts the dying countdown after its transition.
-		if(pill.IsDowner())
+		// A downer that changed no state above starts the dying countdown.
+		if(pill.IsDowner() && patient.curState == this)
 		{
 			patient.StartDying();
 		}

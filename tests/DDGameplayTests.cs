@@ -480,6 +480,37 @@ namespace Tests
             Assert.Equal("DD_MainMenu", Host.SceneName);
         }
 
+        [Fact]
+        public void APillThatMovesATwoAxisPatientAStepStartsNoDyingAsThePreviewShows()
+        {
+            // Experimental (the two-axis states), with double click on: the first tap previews.
+            Game g = new Game("DD");
+            Unibiller.RecordPaidPurchaseForTest("com.privonor.dailydose.pass");
+            g.Do("click Options", "click DoubleClick", "click Back", "wait 0.1");
+            g = Play(g, 5);
+            // The face, the pill (energy, mood, cure-all) and the face after; Dies: it starts dying.
+            var cases = new (string face, float energy, float mood, bool all, string after)[]
+            {
+                ("DepressedFace", 1, -1, false, "SadFace"), ("DepressedFace", 0, 0, true, Neutral),
+                ("ManicFaceOrange", -1, 1, false, "HappyFace"), ("ManicFaceOrange", 0, 1, false, Dies),
+                ("SadFace", 1, -1, false, "MadFace"), ("SadFace", 0, 0, true, "HyperFaceMagenta"),
+            };
+            foreach (var k in cases)
+            {
+                int[] c = Find(g, (x, y) => Ready(x, y) && Face(x, y) == k.face);
+                DD_Patient p = Cell(c[0], c[1]).patient;
+                DD_Pill pill = DD_GameplayManager.CurrentlyUsedPill();
+                pill.energyMod = k.energy; pill.moodMod = k.mood; pill.cureAll = k.all;
+                g.Do(Tap(c));
+                // A patient starting to die is previewed with its own face.
+                Assert.Equal(k.after == Dies ? k.face : k.after, g.Get<UISprite>("ClickPreview/PreviewMiddle").spriteName);
+                g.Do(Tap(c));
+                Assert.Equal(k.after == Dies ? k.face : k.after, Face(c[0], c[1]));
+                Assert.Equal(k.after == Dies, p.IsDying);
+                g.Do("wait 0.3");
+            }
+        }
+
         // ---- rules the jobs rest on ----
 
         [Fact]
