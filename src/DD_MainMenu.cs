@@ -152,7 +152,7 @@ public class DD_MainMenu : MenuBase
 				//bypass reward menu because they haven't played in a while
 				options.SetActive(true);
 			}
-			else if (lastRewardTimeDifference >= 0)
+			else if (lastRewardTimeDifference < 22)
 			{
 				//bypass reward menu because they haven't waited 22 hours yet
 				options.SetActive(true);

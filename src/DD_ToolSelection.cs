@@ -50,6 +50,7 @@ public class DD_ToolSelection : MonoBehaviour
 		}
 		
 		item = i;
+		itemSprite.enabled = true;
 		itemSprite.spriteName = item.spriteName;
 		itemSprite.MakePixelPerfect();
 		nameLabel.text = item.displayName;

@@ -97,6 +97,13 @@ namespace Tests
             Assert.True(Shown(g, "Play"));
             Assert.Equal(1, DD_Stats.ConsecutiveDays);
             Assert.Equal(0, DD_Stats.AmountOwned("boost_coins"));
+
+            // A clock set back a few hours (too few for time travel) still opens the menu.
+            DD_Stats.LastRewardTime = DateTime.Now.AddHours(3);
+            DD_Stats.SaveStats();
+            g.Restart();
+            Assert.False(Shown(g, "TimeTravelPanel"));
+            Assert.True(Shown(g, "Play"));
         }
 
         [Fact]
@@ -251,6 +258,15 @@ namespace Tests
             Assert.Equal("Pill Box", Text(g, "ToolName"));
             g.Do("click PrevTool");
             Assert.Equal("Stethoscope", Text(g, "ToolName"));
+
+            // With no tool equipped nothing is shown; the next owned tool shows its icon.
+            g.Do("key Escape");
+            DD_Inventory.CurTool = null;
+            g.Do("click Play");
+            Assert.Equal("Nothing", Text(g, "ToolName"));
+            g.Do("click NextTool");
+            Assert.Equal("Pill Box", Text(g, "ToolName"));
+            Assert.True(g.Get<UISprite>("ToolIcon").enabled);
         }
 
         [Fact]
