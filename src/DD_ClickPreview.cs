@@ -120,6 +120,7 @@ public class DD_ClickPreview : MonoBehaviour
 		switch(change)
 		{
 			case DD_PatientState.ChangeType.DEPRESSED:
+				s.gameObject.GetComponent<RandomSpin>().Deactivate();
 				s.spriteName = "DepressedFace";
 				s.MakePixelPerfect();
 				break;
@@ -140,10 +141,12 @@ public class DD_ClickPreview : MonoBehaviour
 				s.MakePixelPerfect();
 				break;
 			case DD_PatientState.ChangeType.MAD:
+				s.gameObject.GetComponent<RandomSpin>().Deactivate();
 				s.spriteName = "MadFace";
 				s.MakePixelPerfect();
 				break;
 			case DD_PatientState.ChangeType.MANIC:
+				s.gameObject.GetComponent<RandomSpin>().Deactivate();
 				s.spriteName = "ManicFaceOrange";
 				s.MakePixelPerfect();
 				break;
@@ -167,6 +170,7 @@ public class DD_ClickPreview : MonoBehaviour
 				s.MakePixelPerfect();
 				break;
 			case DD_PatientState.ChangeType.STONED:
+				s.gameObject.GetComponent<RandomSpin>().Deactivate();
 				s.spriteName = "StonedFace";
 				s.MakePixelPerfect();
 				break;

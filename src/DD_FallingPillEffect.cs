@@ -43,9 +43,8 @@ public class DD_FallingPillEffect : MonoBehaviour {
 				// average rate holds.
 				spawnTimer += Random.Range(minSpawnTime,maxSpawnTime);
 				itemsSpawned++;
-				// With itemLimit at -1 this is always true, so disableOnEnd hides the object after
-				// the first pill.
-				if(itemsSpawned >= itemLimit && disableOnEnd)
+				// With no limit (itemLimit below 0) the object is never hidden.
+				if(itemLimit >= 0 && itemsSpawned >= itemLimit && disableOnEnd)
 				{
 					gameObject.SetActive(false);
 				}

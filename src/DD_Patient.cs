@@ -367,9 +367,8 @@ public class DD_Patient : MonoBehaviour
 			{
 				float otherSpeed = pat.curSpeed;
 
-				// Speeds are negative, so this compares signed values, unlike OnTriggerStay, which
-				// compares magnitudes.
-				if(otherSpeed < curSpeed)
+				// Takes on the slower speed of the patient below, as in OnTriggerStay.
+				if(Mathf.Abs(otherSpeed) < Mathf.Abs(curSpeed))
 				{
 					curSpeed = otherSpeed;
 				}
