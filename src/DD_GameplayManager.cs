@@ -341,12 +341,13 @@ public class DD_GameplayManager : MonoBehaviour
             DD_GameModeBasic m = (DD_GameModeBasic)Mode;
             float timeRemaining = m.startDelay - m.GameTimer;
             float goal = m.startDelay - lerpDuration;
-            // lerpPercent runs from 1 down to 0 over the last lerpDuration seconds of the start
+            // GameTimer counts the start delay down, so timeRemaining is the time gone by and
+            // lerpPercent runs from 0 up to 1 over the last lerpDuration seconds of the start
             // delay; Mathf.Lerp clamps it. Example: startDelay 3, lerpDuration 1, GameTimer 2.5
-            // gives timeRemaining 0.5, goal 2, percent -1.5, clamped to 0, so the volume is full
-            // music volume.
+            // gives timeRemaining 0.5, goal 2, percent -1.5, clamped to 0, so the volume is still
+            // the reduced start volume.
             float lerpPercent = (timeRemaining - goal) / lerpDuration;
-            // Moving the clamped percent towards 0 lerps the volume from the reduced start volume
+            // Moving the clamped percent towards 1 lerps the volume from the reduced start volume
             // set in EndLoading up to AudioManager.MusicVolume.
             GameManager.Audio.volume = Mathf.Lerp(startingMusicVolume * AudioManager.MusicVolume, AudioManager.MusicVolume, lerpPercent);
         }
