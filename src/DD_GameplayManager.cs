@@ -415,13 +415,12 @@ public class DD_GameplayManager : MonoBehaviour
                     if (p.curState.GetStateType() == DD_PatientState.StateType.NEUTRAL)
                     {
                         count++;
-                    }
-                    // The check runs inside the loop and tests for exactly 5, so NeutralizedFive
-                    // is reported at most once per dose, at the moment the fifth patient turns
-                    // neutral.
-                    if (count == 5)
-                    {
-                        Mode.NeutralizedFive(DispenseCell, oldState);
+                        // Tested only when the count rises, so NeutralizedFive is reported at
+                        // most once per dose, at the moment the fifth patient turns neutral.
+                        if (count == 5)
+                        {
+                            Mode.NeutralizedFive(DispenseCell, oldState);
+                        }
                     }
                 }
             }
