@@ -223,6 +223,13 @@ public class DD_Stats : Manager
         //Encrypt!!! Obviously this can be hacked given the way the game is coded... But who would be hacking this?
         byte[] input = buffer.ToArray();
 
+        // With encryption off the same bytes are the plain stats file, which LoadStats reads then.
+        if (!instance.useEncryption)
+        {
+            File.WriteAllBytes(Application.persistentDataPath + "/" + instance.statsFile, input);
+            return;
+        }
+
         RijndaelManaged rDel = new RijndaelManaged();
 
         //Set up encryption for next session.
@@ -257,8 +264,8 @@ public class DD_Stats : Manager
 
     public static void LoadStats()
     {
-        // With encryption off, stats are read from the plain statsFile and each value is taken as
-        // 4 raw bytes.
+        // With encryption off, stats are read from the plain statsFile, written by SaveStats in the
+        // same form as the decrypted file.
         if (instance.useEncryption)
         {
             System.Security.Cryptography.RijndaelManaged rDel = new RijndaelManaged();
@@ -326,7 +333,7 @@ public class DD_Stats : Manager
             fileName = instance.statsFile;
 
         //Start our file stream
-        Stream fileStream = new FileStream(Application.persistentDataPath + "/" + fileName, FileMode.Open);
+        Stream fileStream = new FileStream(Application.persistentDataPath + "/" + fileName, FileMode.OpenOrCreate);
 
         //Our binary reading device
         BinaryReader br = new BinaryReader(fileStream);
@@ -371,7 +378,14 @@ public class DD_Stats : Manager
 
                     if (!instance.useEncryption)
                     {
-                        value = br.ReadBytes(4);
+                        // The plain file holds SaveStats' string values too; the times need 8 bytes.
+                        string text = br.ReadString();
+                        if (statKey == "LastRewardTime" || statKey == "LastPlayTime")
+                            value = BitConverter.GetBytes(Convert.ToInt64(text));
+                        else if (statKey == "TotalGameTime" || statKey == "LongestGameTime")
+                            value = BitConverter.GetBytes(Convert.ToSingle(text));
+                        else
+                            value = BitConverter.GetBytes(Convert.ToInt32(text));
                         // Values are kept as raw bytes until ConvertStats turns them into typed
                         // values. Every value stays byte[] until then.
                         instance.statTable[statKey] = value;

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -55,6 +56,31 @@ namespace Tests
             Assert.Equal(2, DD_Stats.AmountOwned("boost_points"));
             Assert.True(DD_Stats.OwnsItem("tool_magnifier"));
             Assert.False(DD_Stats.OwnsItem("tool_pillbox"));
+        }
+
+        [Fact]
+        public void PlainStatsStartWithoutTheirFileAndRestartReadsBackCoinsAndTimes()
+        {
+            Game g = new Game("DD");
+            StartWithPlainStats();
+            Assert.Equal(0, DD_Stats.CurrentCoins);
+            DateTime reward = DateTime.Now.AddHours(-3);
+            DD_Stats.LastRewardTime = reward;
+            DD_Stats.CollectCoins(300);
+            Assert.True(File.Exists(Path.Combine(g.DataPath, "stats.bin")));
+
+            g.Restart();
+            StartWithPlainStats();
+            Assert.Equal(300, DD_Stats.CurrentCoins);
+            Assert.Equal(reward, DD_Stats.LastRewardTime);
+        }
+
+        // The stats manager started as with useEncryption off in the inspector: a fresh table, then Startup.
+        static void StartWithPlainStats()
+        {
+            DD_Stats.StatTable.Clear();
+            DD_Stats.instance.useEncryption = false;
+            DD_Stats.instance.Startup();
         }
 
         [Fact]
