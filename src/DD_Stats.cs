@@ -240,6 +240,9 @@ public class DD_Stats : Manager
         rDel.GenerateIV();
         IV = Convert.ToBase64String(rDel.IV);
         PlayerPrefs.SetString("IV", IV);
+        // Written now, so the key that LoadStats reads matches the file even if the game is killed
+        // before it quits.
+        PlayerPrefs.Save();
 
         rDel.Padding = PaddingMode.PKCS7;
         //Open an encrypted stream
