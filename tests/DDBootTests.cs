@@ -49,7 +49,6 @@ namespace Tests
             Assert.DoesNotContain("CurrentCoins", File.ReadAllText(file));
 
             // Twice: the second start reads a file written from stats that were themselves loaded.
-            // No quit first, as after the game is killed: only what SaveStats wrote is there.
             g.Restart();
             g.Restart();
             Assert.Equal(500, DD_Stats.CurrentCoins);

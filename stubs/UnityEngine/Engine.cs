@@ -254,14 +254,13 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
-        // Once: the quit flag, then OnApplicationQuit to every active object and the PlayerPrefs written, as Unity does before it quits.
+        // Once: the quit flag, then OnApplicationQuit to every active object, as Unity does before it quits.
         internal static void Quit()
         {
             if (s_Quit) return;
             s_Quit = true;
             foreach (GameObject go in s_Objects.ToArray())
                 SendMessage(go, "OnApplicationQuit", null, false, SendMessageOptions.DontRequireReceiver);
-            PlayerPrefs.Save();
         }
 
         // ---- coroutines ----

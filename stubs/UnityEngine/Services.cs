@@ -112,7 +112,7 @@ namespace UnityEngine
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
     }
 
-    // Key/value pairs in "PlayerPrefs.txt" under persistentDataPath, one "kind<TAB>key<TAB>value" a line, written by Save and at quit, as Unity does.
+    // Key/value pairs in "PlayerPrefs.txt" under persistentDataPath, one "kind<TAB>key<TAB>value" a line, written on each change.
     public static class PlayerPrefs
     {
         static Dictionary<string, object> s_Values = new Dictionary<string, object>();
@@ -164,7 +164,7 @@ namespace UnityEngine
             return sb.ToString();
         }
 
-        static void Set(string key, object value) { s_Values[key] = value; }
+        static void Set(string key, object value) { s_Values[key] = value; Save(); }
         static T Get<T>(string key, T def) { object v; return s_Values.TryGetValue(key, out v) && v is T t ? t : def; }
 
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
