@@ -68,8 +68,14 @@ public class GameManager : Manager
 
     void Start()
     {
-        // A second GameManager does not replace instance, yet still runs everything below.
+        // A second GameManager (its scene loaded again) destroys itself, so settings load and
+        // managers start once.
         if (instance == null) instance = this;
+        else if (instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         if (audioUtility == null)
         {
             audioUtility = GetComponent<AudioUtility>();
@@ -151,67 +157,76 @@ public class GameManager : Manager
         Stream stream = new FileStream(Application.persistentDataPath + "/" +
 			instance.settingsFile, FileMode.OpenOrCreate);
 
-		BinaryReader reader = new BinaryReader(stream);
-
-		int value = -1;
-		// An empty file leaves value at -1, which fails the prefix check unless settingsPrefix is
-		// -1.
-		if (stream.Position < stream.Length)
+		// The finally closes the file also when a read of a truncated or corrupt file throws.
+		try
 		{
-			value = reader.ReadInt32();
-		}
+			BinaryReader reader = new BinaryReader(stream);
 
-		// Format: int32 prefix, then pairs of a length-prefixed key and its value. LastRewardTime
-		// takes 8 bytes and every other key exactly 4, so any other size under another key shifts
-		// every later read.
-		if (value == instance.settingsPrefix)
-		{
-			while (stream.Position < stream.Length)
+			int value = -1;
+			// An empty file leaves value at -1, which fails the prefix check unless settingsPrefix is
+			// -1.
+			if (stream.Position < stream.Length)
 			{
-				string key = reader.ReadString();
-				if (key == "LastRewardTime")
-				{
-					Debug.Log("Last Reward Time being read.");
-					instance.settingsTable[key] = reader.ReadInt64();
-				}
-				else
-				{
-                    byte[] data = reader.ReadBytes(4);
-					instance.settingsTable[key] = data;
-				}
+				value = reader.ReadInt32();
 			}
-            stream.Close();
-            // These flags become ints so WasSignedIn and IsDoubleClickOn can cast them. Other keys
-            // stay byte[] until their owner converts them.
-            if (SettingsTable.ContainsKey("DoubleClick"))
-            {
-                SettingsTable["DoubleClick"] = System.BitConverter.ToInt32((byte[])SettingsTable["DoubleClick"],0);
+
+			// Format: int32 prefix, then pairs of a length-prefixed key and its value. LastRewardTime
+			// takes 8 bytes and every other key exactly 4, so any other size under another key shifts
+			// every later read.
+			if (value == instance.settingsPrefix)
+			{
+				while (stream.Position < stream.Length)
+				{
+					string key = reader.ReadString();
+					if (key == "LastRewardTime")
+					{
+						Debug.Log("Last Reward Time being read.");
+						instance.settingsTable[key] = reader.ReadInt64();
+					}
+					else
+					{
+                        byte[] data = reader.ReadBytes(4);
+						instance.settingsTable[key] = data;
+					}
+				}
+                stream.Close();
+                // These flags become ints so WasSignedIn and IsDoubleClickOn can cast them. Other keys
+                // stay byte[] until their owner converts them.
+                if (SettingsTable.ContainsKey("DoubleClick"))
+                {
+                    SettingsTable["DoubleClick"] = System.BitConverter.ToInt32((byte[])SettingsTable["DoubleClick"],0);
+                }
+                if (SettingsTable.ContainsKey("PatientSet"))
+                {
+                    SettingsTable["PatientSet"] = System.BitConverter.ToInt32((byte[])SettingsTable["PatientSet"],0);
+                }
+                if (SettingsTable.ContainsKey("PurchasesRestored"))
+                {
+                    SettingsTable["PurchasesRestored"] = System.BitConverter.ToInt32((byte[])SettingsTable["PurchasesRestored"],0);
+                }
+                if (SettingsTable.ContainsKey("SignedIn"))
+                {
+                    SettingsTable["SignedIn"] = System.BitConverter.ToInt32((byte[])SettingsTable["SignedIn"],0);
+                }
+                return true;
+			}
+            else
+            {            
+                stream.Close();
+                return false;
             }
-            if (SettingsTable.ContainsKey("PatientSet"))
-            {
-                SettingsTable["PatientSet"] = System.BitConverter.ToInt32((byte[])SettingsTable["PatientSet"],0);
-            }
-            if (SettingsTable.ContainsKey("PurchasesRestored"))
-            {
-                SettingsTable["PurchasesRestored"] = System.BitConverter.ToInt32((byte[])SettingsTable["PurchasesRestored"],0);
-            }
-            if (SettingsTable.ContainsKey("SignedIn"))
-            {
-                SettingsTable["SignedIn"] = System.BitConverter.ToInt32((byte[])SettingsTable["SignedIn"],0);
-            }
-            return true;
 		}
-        else
-        {            
-            stream.Close();
-            return false;
-        }
+		finally
+		{
+			stream.Close();
+		}
     }
 
     public static void SaveSettings()
     {
+        // Create truncates, so no bytes of a longer earlier file follow the new data.
         Stream stream = new FileStream(Application.persistentDataPath +
-			"/" + instance.settingsFile, FileMode.OpenOrCreate);
+			"/" + instance.settingsFile, FileMode.Create);
 		BinaryWriter writer = new BinaryWriter(stream);
 		// The prefix goes first so LoadSettings can reject a file in another format.
 		writer.Write(instance.settingsPrefix);

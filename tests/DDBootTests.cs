@@ -37,6 +37,45 @@ namespace Tests
         }
 
         [Fact]
+        public void SavingOverALongerOlderSettingsFileKeepsNoneOfItsBytes()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            // an older format (prefix 0, 8-byte values), rejected on load
+            using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(data, "settings.bin"))))
+            {
+                w.Write(0);
+                foreach (string key in new[] { "SFXVolume", "MusicVolume", "DoubleClick", "PatientSet", "Vibration", "Language" })
+                {
+                    w.Write(key);
+                    w.Write(1.0);
+                }
+            }
+            Game g = new Game("DD", data);
+            g.Do("click Options", "slide SfxSlider 0.25", "click Back");
+
+            g.Restart();
+            Assert.Equal(0.25f, AudioManager.SfxVolume);
+        }
+
+        [Fact]
+        public void ASecondGameManagerFromAReloadedBootDestroysItself()
+        {
+            Game g = new Game("DD");
+            AudioSource music = GameManager.instance.audio;
+            Host.Build(() =>
+            {
+                GameManager copy = Player.Kit.Add<GameManager>("GameManager");
+                copy.gameObject.AddComponent<AudioSource>();
+                copy.settingsFile = "settings.bin";
+                copy.managers = new Manager[0];
+            });
+            g.Do("click Play", "wait 0.5");
+            Assert.Single(Object.FindObjectsOfType(typeof(GameManager)));
+            Assert.Same(music, AudioUtility.CurMusicSource);
+        }
+
+        [Fact]
         public void RestartReadsBackEncryptedCoinsAndItems()
         {
             Game g = new Game("DD");
