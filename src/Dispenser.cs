@@ -74,7 +74,8 @@ public class Dispenser : MonoBehaviour
         {
             audio.PlayOneShot(audio.clip);
         }
-        if (dispenseChildren)
+        // A pooled item stays under its cache, which finds it there on release.
+        if (dispenseChildren && Factory.GetCacheFromPrefab(item) == null)
         {
             tempObj.transform.parent = transform;
         }

@@ -80,9 +80,9 @@ public class LinearMove : MonoBehaviour {
 	}
 	
 	public void MoveFromTo(Vector3 fromPos, Vector3 to){
-		destination=to;
-		
 		enabled=true;
+		// Set after enabling, since OnEnable derives a destination from the old velocity.
+		destination=to;
 		
 		if(local){
 			transform.localPosition=fromPos;

@@ -28,9 +28,11 @@ public class ObjectConveyor : MonoBehaviour {
 			}
 		}
 		if (centerPosition == null) {
-			// With no center set, the first object's starting transform is used as the center
-			// slot.
-			centerPosition = selectionObjects[0].transform;
+			// With no center set, a slot is made where the first object starts, beside it, so the
+			// center does not move with that object.
+			centerPosition = new GameObject("CenterPosition").transform;
+			centerPosition.parent = selectionObjects[0].transform.parent;
+			centerPosition.position = selectionObjects[0].transform.position;
 		}
 		UpdatePositions();
 		// The center is captured once here, so when baseOnTransform is off later moves of

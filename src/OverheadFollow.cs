@@ -26,9 +26,10 @@ internal class OverheadFollow : MonoBehaviour
     {
         if (target != null)
         {
-            // For other bodies, velocity is estimated from the position change over one fixed
-            // step. For example, 0.1 units in 0.02 s gives 5 units/s.
-            if (target.rigidbody && target.rigidbody.isKinematic)
+            // A non-kinematic body reports its physics velocity. For other bodies, velocity is
+            // estimated from the position change over one fixed step. For example, 0.1 units in
+            // 0.02 s gives 5 units/s.
+            if (target.rigidbody && !target.rigidbody.isKinematic)
             {
                 targetVel = target.rigidbody.velocity;
             }
@@ -46,7 +47,7 @@ internal class OverheadFollow : MonoBehaviour
             }
             else
             {
-                targetPoint = target.transform.position + target.transform.InverseTransformDirection(offset) + targetVel * velProj;
+                targetPoint = target.transform.position + target.transform.TransformDirection(offset) + targetVel * velProj;
             }
             Vector3 dif = targetPoint - transform.position;
             // Moves at a constant speed and snaps when the gap is under one step's travel, so it
@@ -66,6 +67,7 @@ internal class OverheadFollow : MonoBehaviour
     public void SetTarget(GameObject obj)
     {
         target = obj;
+        targetPrevPos = target.transform.position;
         if (offsetInWorld)
         {
             transform.position = target.transform.position + offset;

@@ -17,6 +17,7 @@ public class RotationalShake : MonoBehaviour {
 	public float timeScale=1;
 
 	void Start () {
+		origin=transform.rotation;
 		if (shaking) {
 			Activate ();
 		}
@@ -43,6 +44,8 @@ public class RotationalShake : MonoBehaviour {
 			//Start return
 			if(shakePointTimer<=0){
 				enabled=false;
+				// Cleared so a shake stopped early by Deactivate does not block later Activates.
+				shakeTimer=0;
 				transform.rotation=origin;
 			}
 		}

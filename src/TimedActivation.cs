@@ -11,6 +11,7 @@ public class TimedActivation : MonoBehaviour {
 	public bool setActivationOnEnable;
 	
 	private float timer;
+	private bool fired; // set once the delay has passed, cleared by Reset
 
 	public float Timer
 	{
@@ -24,9 +25,9 @@ public class TimedActivation : MonoBehaviour {
 		if(timer>0){
 			timer-=Time.deltaTime;			
 		}
-		// Once the delay has passed this fires every frame, so the message repeats until the
-		// object becomes inactive.
-		if(timer<=0){
+		// Once the delay has passed this fires once; Reset (on enable) arms it again.
+		if(timer<=0 && !fired){
+			fired=true;
 			gameObject.SetActive(setActive);
 			if(target!=null)
 			{
@@ -46,6 +47,7 @@ public class TimedActivation : MonoBehaviour {
 	
 	public void Reset () {
 		timer=timeDelay;
+		fired=false;
 	}
 
 	public float GetTimeElapsed () {

@@ -125,6 +125,42 @@ namespace Tests
             Near(new Vector3(11, 10, 0), overhead.transform.position);
         }
 
+        // An OverheadFollow on a new object (internal to the scripts: reached by reflection), snapping to its aim.
+        static Transform Overhead(string name, GameObject target, Vector3 offset, bool offsetInWorld, float velProj)
+        {
+            Type type = typeof(LerpFollow).Assembly.GetType("OverheadFollow");
+            Component c = Kit.Obj(name).AddComponent(type);
+            type.GetField("target").SetValue(c, target);
+            type.GetField("offset").SetValue(c, offset);
+            type.GetField("offsetInWorld").SetValue(c, offsetInWorld);
+            type.GetField("velProj").SetValue(c, velProj);
+            return c.transform;
+        }
+
+        [Fact]
+        public void OverheadFollow_LeadsAKinematicTargetByItsMotion_AndTurnsALocalOffsetWithTheTarget()
+        {
+            Time.fixedDeltaTime = 1f / 30; // one fixed step a frame, as the cart moves once a frame
+            GameObject cart = null, tank = null;
+            Transform lead = null, behind = null;
+            Host.Build(() =>
+            {
+                cart = Kit.Add<Rigidbody>("Cart").gameObject;
+                cart.rigidbody.isKinematic = true;
+                lead = Overhead("Lead", cart, Vector3.zero, true, 1f);
+                tank = Kit.Obj("Tank", null, new Vector3(10, 0, 0));
+                tank.transform.rotation = Quaternion.Euler(0, 90, 0); // facing +x
+                behind = Overhead("Behind", tank, new Vector3(0, 0, -5), false, 0f);
+            });
+            for (int i = 0; i < 5; i++)
+            {
+                cart.transform.position += new Vector3(0.1f, 0, 0); // 3 units a second
+                Host.Frame();
+            }
+            Near(new Vector3(3.5f, 0, 0), lead.position); // 1 s ahead of 0.5
+            Near(new Vector3(5, 0, 0), behind.position);
+        }
+
         [Fact]
         public void LookAt_TurnsTowardOrAwayFromTheTarget()
         {
@@ -249,7 +285,7 @@ namespace Tests
                 }
                 bells[0].shaking = true;
             });
-            // Bell1 is placed idle: its first frame sets its still unset origin; then it is started.
+            // Bell1 is placed idle and started after its first frame.
             Host.Frame();
             bells[1].Activate();
             float[] farthest = new float[2];
@@ -266,6 +302,33 @@ namespace Tests
                 Assert.False(bells[b].enabled);
                 Assert.True(Quaternion.Angle(Quaternion.identity, bells[b].transform.rotation) < 0.01f);
             }
+        }
+
+        [Fact]
+        public void RotationalShake_IdleKeepsItsTurn_AndAShakeStoppedEarlyStartsAgain()
+        {
+            RotationalShake bell = null;
+            Quaternion tilted = Quaternion.Euler(0, 0, 30);
+            Host.Build(() =>
+            {
+                bell = Kit.Add<RotationalShake>("Bell");
+                bell.transform.rotation = tilted;
+                bell.minShakeBounds = new Vector3(0, 0, -10);
+                bell.maxShakeBounds = new Vector3(0, 0, 10);
+                bell.shakeSpeed = 200;
+                bell.shakeDuration = 5f;
+            });
+            Host.Frame();
+            Assert.False(bell.enabled);
+            Assert.True(Quaternion.Angle(tilted, bell.transform.rotation) < 0.01f, "an idle bell keeps its turn");
+
+            bell.Activate();
+            Host.Run(0.3f);
+            bell.Deactivate();
+            Host.Run(1f);
+            Assert.False(bell.enabled);
+            bell.Activate();
+            Assert.True(bell.enabled, "a shake stopped early starts again");
         }
 
         [Fact]
@@ -399,6 +462,24 @@ namespace Tests
         }
 
         [Fact]
+        public void LinearMove_MoveFromToWhileDisabled_EndsAtTheGivenPoint()
+        {
+            LinearMove move = null;
+            Host.Build(() =>
+            {
+                move = Kit.Add<LinearMove>("Spark");
+                move.velocity = new Vector3(3, 0, 0);
+                move.moveDuration = 1;
+                move.speed = 4;
+            });
+            Host.Run(1.5f);
+            move.enabled = false;
+            move.MoveFromTo(new Vector3(0, 2, 0), new Vector3(0, 6, 0));
+            Host.Run(1.5f);
+            Near(new Vector3(0, 6, 0), move.transform.position, 0f);
+        }
+
+        [Fact]
         public void RandomSpin_Looping_RocksAboutItsStartAndDeactivateRestoresIt()
         {
             RandomSpin spin = null;
@@ -469,9 +550,14 @@ namespace Tests
         public void TimedActivation_AfterItsDelay_SetsItsObjectAndTellsTheTarget_AgainOnEnable()
         {
             GameObject popup = null;
-            Listener listener = null;
+            Listener listener = null, ringer = null;
             Host.Build(() =>
             {
+                // left active (setActive true): it tells its target once
+                ringer = Kit.Add<Listener>("Ringer");
+                TimedActivation bell = Kit.Add<TimedActivation>("Bell");
+                bell.timeDelay = 0.5f;
+                bell.target = ringer.gameObject;
                 listener = Kit.Add<Listener>("Patient");
                 TimedActivation timed = Kit.Add<TimedActivation>("Popup");
                 timed.timeDelay = 0.5f;
@@ -492,6 +578,7 @@ namespace Tests
             Host.Run(0.2f);
             Assert.False(popup.activeSelf);
             Assert.Equal(2, listener.activated);
+            Assert.Equal(1, ringer.activated);
         }
 
         [Fact]
@@ -567,6 +654,61 @@ namespace Tests
             Assert.True(again.activeSelf, "a reused coin starts its countdown again");
             Frames(10);
             Assert.False(again.activeSelf);
+        }
+
+        [Fact]
+        public void Dispenser_DispensingChildrenFromAPool_LeavesTheCoinsWithTheirCache()
+        {
+            ObjectCache cache = null;
+            GameObject spout = null;
+            Host.Build(() =>
+            {
+                GameObject coin;
+                cache = Pool(out coin, 3);
+                Dispenser dispenser = Kit.Add<Dispenser>("Spout");
+                dispenser.item = coin;
+                dispenser.minDispensed = dispenser.maxDispensed = 2;
+                dispenser.delayTime = 0.25f;
+                dispenser.dispenseOnStart = true;
+                dispenser.destroyOnCompletion = true;
+                dispenser.dispenseChildren = true;
+                spout = dispenser.gameObject;
+            });
+            Frames(10);
+            Assert.True(spout == null, "the dispenser is done");
+            Assert.Equal(2, ActiveNamed("Coin(Clone)"));
+            Assert.Equal(3, cache.transform.childCount);
+            Frames(20);
+            Assert.Equal(0, ActiveNamed("Coin(Clone)"));
+        }
+
+        [Fact]
+        public void ObjectConveyor_WithNoCenterSet_BringsEachObjectWhereTheFirstStarted()
+        {
+            ObjectConveyor conveyor = null;
+            Host.Build(() =>
+            {
+                conveyor = Kit.Add<ObjectConveyor>("Pages");
+                conveyor.selectionObjects = new GameObject[3];
+                for (int i = 0; i < 3; i++) conveyor.selectionObjects[i] = Kit.Obj("Page" + i, conveyor.gameObject, new Vector3(0, 5, 0));
+                conveyor.curSelected = -1; // nothing placed until SetSelected, as the mode menu does it
+                conveyor.shiftTime = 0.2f;
+                conveyor.baseOnTransform = true;
+                conveyor.backPosition = Kit.Obj("Back", conveyor.gameObject, new Vector3(-10, 5, 0)).transform;
+                conveyor.forwardPosition = Kit.Obj("Forward", conveyor.gameObject, new Vector3(10, 5, 0)).transform;
+            });
+            Host.Frame();
+            conveyor.SetSelected(0);
+            for (int i = 1; i <= 2; i++)
+            {
+                conveyor.ShiftSelection(1);
+                Host.Run(0.5f);
+                Assert.Equal(i, conveyor.CurSelected);
+                Near(new Vector3(0, 5, 0), conveyor.GetSelected().transform.position);
+            }
+            conveyor.enabled = false; // as gameplay's pause does
+            conveyor.enabled = true;
+            Near(new Vector3(0, 5, 0), conveyor.GetSelected().transform.position);
         }
 
         [Fact]
