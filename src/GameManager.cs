@@ -160,61 +160,61 @@ public class GameManager : Manager
 		// The finally closes the file also when a read of a truncated or corrupt file throws.
 		try
 		{
-			BinaryReader reader = new BinaryReader(stream);
+		BinaryReader reader = new BinaryReader(stream);
 
-			int value = -1;
-			// An empty file leaves value at -1, which fails the prefix check unless settingsPrefix is
-			// -1.
-			if (stream.Position < stream.Length)
-			{
-				value = reader.ReadInt32();
-			}
+		int value = -1;
+		// An empty file leaves value at -1, which fails the prefix check unless settingsPrefix is
+		// -1.
+		if (stream.Position < stream.Length)
+		{
+			value = reader.ReadInt32();
+		}
 
-			// Format: int32 prefix, then pairs of a length-prefixed key and its value. LastRewardTime
-			// takes 8 bytes and every other key exactly 4, so any other size under another key shifts
-			// every later read.
-			if (value == instance.settingsPrefix)
+		// Format: int32 prefix, then pairs of a length-prefixed key and its value. LastRewardTime
+		// takes 8 bytes and every other key exactly 4, so any other size under another key shifts
+		// every later read.
+		if (value == instance.settingsPrefix)
+		{
+			while (stream.Position < stream.Length)
 			{
-				while (stream.Position < stream.Length)
+				string key = reader.ReadString();
+				if (key == "LastRewardTime")
 				{
-					string key = reader.ReadString();
-					if (key == "LastRewardTime")
-					{
-						Debug.Log("Last Reward Time being read.");
-						instance.settingsTable[key] = reader.ReadInt64();
-					}
-					else
-					{
-                        byte[] data = reader.ReadBytes(4);
-						instance.settingsTable[key] = data;
-					}
+					Debug.Log("Last Reward Time being read.");
+					instance.settingsTable[key] = reader.ReadInt64();
 				}
-                stream.Close();
-                // These flags become ints so WasSignedIn and IsDoubleClickOn can cast them. Other keys
-                // stay byte[] until their owner converts them.
-                if (SettingsTable.ContainsKey("DoubleClick"))
-                {
-                    SettingsTable["DoubleClick"] = System.BitConverter.ToInt32((byte[])SettingsTable["DoubleClick"],0);
-                }
-                if (SettingsTable.ContainsKey("PatientSet"))
-                {
-                    SettingsTable["PatientSet"] = System.BitConverter.ToInt32((byte[])SettingsTable["PatientSet"],0);
-                }
-                if (SettingsTable.ContainsKey("PurchasesRestored"))
-                {
-                    SettingsTable["PurchasesRestored"] = System.BitConverter.ToInt32((byte[])SettingsTable["PurchasesRestored"],0);
-                }
-                if (SettingsTable.ContainsKey("SignedIn"))
-                {
-                    SettingsTable["SignedIn"] = System.BitConverter.ToInt32((byte[])SettingsTable["SignedIn"],0);
-                }
-                return true;
+				else
+				{
+                    byte[] data = reader.ReadBytes(4);
+					instance.settingsTable[key] = data;
+				}
 			}
-            else
-            {            
-                stream.Close();
-                return false;
+            stream.Close();
+            // These flags become ints so WasSignedIn and IsDoubleClickOn can cast them. Other keys
+            // stay byte[] until their owner converts them.
+            if (SettingsTable.ContainsKey("DoubleClick"))
+            {
+                SettingsTable["DoubleClick"] = System.BitConverter.ToInt32((byte[])SettingsTable["DoubleClick"],0);
             }
+            if (SettingsTable.ContainsKey("PatientSet"))
+            {
+                SettingsTable["PatientSet"] = System.BitConverter.ToInt32((byte[])SettingsTable["PatientSet"],0);
+            }
+            if (SettingsTable.ContainsKey("PurchasesRestored"))
+            {
+                SettingsTable["PurchasesRestored"] = System.BitConverter.ToInt32((byte[])SettingsTable["PurchasesRestored"],0);
+            }
+            if (SettingsTable.ContainsKey("SignedIn"))
+            {
+                SettingsTable["SignedIn"] = System.BitConverter.ToInt32((byte[])SettingsTable["SignedIn"],0);
+            }
+            return true;
+		}
+        else
+        {            
+            stream.Close();
+            return false;
+        }
 		}
 		finally
 		{
