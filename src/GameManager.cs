@@ -68,8 +68,14 @@ public class GameManager : Manager
 
     void Start()
     {
-        // A second GameManager does not replace instance, yet still runs everything below.
+        // A second GameManager (its scene loaded again) destroys itself, so settings load and
+        // managers start once.
         if (instance == null) instance = this;
+        else if (instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         if (audioUtility == null)
         {
             audioUtility = GetComponent<AudioUtility>();
@@ -151,6 +157,9 @@ public class GameManager : Manager
         Stream stream = new FileStream(Application.persistentDataPath + "/" +
 			instance.settingsFile, FileMode.OpenOrCreate);
 
+		// The finally closes the file also when a read of a truncated or corrupt file throws.
+		try
+		{
 		BinaryReader reader = new BinaryReader(stream);
 
 		int value = -1;
@@ -206,12 +215,18 @@ public class GameManager : Manager
             stream.Close();
             return false;
         }
+		}
+		finally
+		{
+			stream.Close();
+		}
     }
 
     public static void SaveSettings()
     {
+        // Create truncates, so no bytes of a longer earlier file follow the new data.
         Stream stream = new FileStream(Application.persistentDataPath +
-			"/" + instance.settingsFile, FileMode.OpenOrCreate);
+			"/" + instance.settingsFile, FileMode.Create);
 		BinaryWriter writer = new BinaryWriter(stream);
 		// The prefix goes first so LoadSettings can reject a file in another format.
 		writer.Write(instance.settingsPrefix);
