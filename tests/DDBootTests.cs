@@ -72,7 +72,7 @@ namespace Tests
                 copy.managers = new Manager[0];
             });
             g.Do("click Play", "wait 0.5");
-            Assert.Single(Object.FindObjectsOfType(typeof(GameManager)));
+            Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(GameManager)));
             Assert.Same(music, AudioUtility.CurMusicSource);
         }
 
