@@ -379,35 +379,21 @@ public class DD_Stats : Manager
                     //Get the value...
                     byte[] value;
 
-                    if (!instance.useEncryption)
-                    {
-                        // The plain file holds SaveStats' string values too; the times need 8 bytes.
-                        string text = br.ReadString();
-                        if (statKey == "LastRewardTime" || statKey == "LastPlayTime")
-                            value = BitConverter.GetBytes(Convert.ToInt64(text));
-                        else if (statKey == "TotalGameTime" || statKey == "LongestGameTime")
-                            value = BitConverter.GetBytes(Convert.ToSingle(text));
-                        else
-                            value = BitConverter.GetBytes(Convert.ToInt32(text));
-                        // Values are kept as raw bytes until ConvertStats turns them into typed
-                        // values. Every value stays byte[] until then.
-                        instance.statTable[statKey] = value;
-                    }
+                    // The plain file and the decrypted one hold SaveStats' string values alike.
+                    string payload;
+                    payload = br.ReadString();
+
+                    //Convert back to whatever it was...
+                    if (statKey == "LastRewardTime" || statKey == "LastPlayTime")
+                        value = BitConverter.GetBytes(Convert.ToInt64(payload));
+                    else if (statKey == "TotalGameTime" || statKey == "LongestGameTime")
+                        value = BitConverter.GetBytes(Convert.ToSingle(payload));
                     else
-                    {
-                        string payload;
-                        payload = br.ReadString();
+                        value = BitConverter.GetBytes(Convert.ToInt32(payload));
 
-                        //Convert back to whatever it was...
-                        if (statKey == "LastRewardTime" || statKey == "LastPlayTime")
-                            value = BitConverter.GetBytes(Convert.ToInt64(payload));
-                        else if (statKey == "TotalGameTime" || statKey == "LongestGameTime")
-                            value = BitConverter.GetBytes(Convert.ToSingle(payload));
-                        else
-                            value = BitConverter.GetBytes(Convert.ToInt32(payload));
-
-                        instance.statTable[statKey] = value;
-                    }
+                    // Values are kept as raw bytes until ConvertStats turns them into typed
+                    // values. Every value stays byte[] until then.
+                    instance.statTable[statKey] = value;
                 }
                 catch
                 {
