@@ -8,7 +8,7 @@ using UnityEngine;
 namespace Player
 {
     /// <summary>
-    /// The typed commands (DESIGN.md, "The player"): each does what a person does to the game and
+    /// The typed commands: each does what a person does to the game and
     /// runs frames after it; the text a command prints is returned.
     /// </summary>
     public static class Commands

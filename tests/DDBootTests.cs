@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 2: GameManager and its DD managers boot on an empty data folder, and a restart
+    /// <summary>GameManager and its DD managers boot on an empty data folder, and a restart
     /// reads back the settings file, the encrypted stats and the high scores.</summary>
     public class DDBootTests
     {

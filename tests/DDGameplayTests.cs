@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 4: the DD gameplay jobs, run through the player's scenes and commands. The
+    /// <summary>The DD gameplay jobs, run through the player's scenes and commands. The
     /// board is random: each test looks for the patients it needs, as a player would.</summary>
     public class DDGameplayTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 3: the DD menu jobs, run through the player's scenes and commands.</summary>
+    /// <summary>The DD menu jobs, run through the player's scenes and commands.</summary>
     public class DDMenuTests
     {
         static string Text(Game g, string name)
