@@ -118,7 +118,7 @@ public class AudioManager : Manager
     {
         // The pitch stays set on the manager's own AudioSource for later calls too.
         instance.audio.pitch = pitch;
-        GameObject obj = AudioUtility.PlayOneShot(clip, Vector3.zero, sfx ? instance.sfxVolume : instance.musicVolume, instance.audio);
+        AudioUtility.PlayOneShot(clip, Vector3.zero, sfx ? instance.sfxVolume : instance.musicVolume, instance.audio);
     }
     #endregion
 
