@@ -68,7 +68,7 @@ public class DD_GameModeMenu : MenuBase
 		
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			OptionSelected(0);
+			OptionSelected((int)Options.EXIT);
 		}
 	}
 	
