@@ -556,14 +556,14 @@ public class DD_GameModeBasic : DD_GameMode
 				// Scored straight away with the live multi and without bonusPoints, and does not
 				// add to neutralizedByPillsThisFrame, so no streak progress comes from it.
 				int newScore = Mathf.RoundToInt( (pointsPerPatient + bonusPointsPerPatient) * multi );
-				int flatlineScore = 0;
+				int flatlineScoreGain = 0;
 				
 				// We should still earn points in the points-based games if we keep our streak going ( same as BodyCount game )
 				if( !flatlineGameOver )
-					flatlineScore = Mathf.RoundToInt( flatlinePointsPerPatient * flatlineMulti );
+					flatlineScoreGain = Mathf.RoundToInt( flatlinePointsPerPatient * flatlineMulti );
 				
 				// Flatline Score add
-				this.flatlineScore += flatlineScore;
+				flatlineScore += flatlineScoreGain;
 				
 				// Current Score Add
 				ChangeScore( newScore );
