@@ -758,8 +758,7 @@ public class DD_GameModeBasic : DD_GameMode
 		
 		for( int i = 0; i < sprites.Length; i++ )
 		{
-			Color c = state.stateColor;
-			sprites[i].color = c;
+			sprites[i].color = state.stateColor;
 		}
 	}
 
