@@ -339,14 +339,14 @@ public class DD_GameplayManager : MonoBehaviour
         else if (State == GameState.PREGAME)
         {
             DD_GameModeBasic m = (DD_GameModeBasic)Mode;
-            float timeRemaining = m.startDelay - m.GameTimer;
+            float timeElapsed = m.startDelay - m.GameTimer;
             float goal = m.startDelay - lerpDuration;
-            // GameTimer counts the start delay down, so timeRemaining is the time gone by and
+            // GameTimer counts the start delay down, so timeElapsed is the time gone by and
             // lerpPercent runs from 0 up to 1 over the last lerpDuration seconds of the start
             // delay; Mathf.Lerp clamps it. Example: startDelay 3, lerpDuration 1, GameTimer 2.5
-            // gives timeRemaining 0.5, goal 2, percent -1.5, clamped to 0, so the volume is still
+            // gives timeElapsed 0.5, goal 2, percent -1.5, clamped to 0, so the volume is still
             // the reduced start volume.
-            float lerpPercent = (timeRemaining - goal) / lerpDuration;
+            float lerpPercent = (timeElapsed - goal) / lerpDuration;
             // Moving the clamped percent towards 1 lerps the volume from the reduced start volume
             // set in EndLoading up to AudioManager.MusicVolume.
             GameManager.Audio.volume = Mathf.Lerp(startingMusicVolume * AudioManager.MusicVolume, AudioManager.MusicVolume, lerpPercent);
