@@ -240,12 +240,12 @@ public class DD_Patient : MonoBehaviour
 			bool fellEarly = false;
 			// This read happens before the null check on the next line, so cell must already be
 			// set here.
-			DD_Cell  celld = cell.neighborCells[(int)SquareNode.Adjacency.DOWN];
-			if(cell != null && celld != null)
+			DD_Cell  cellBelow = cell.neighborCells[(int)SquareNode.Adjacency.DOWN];
+			if(cell != null && cellBelow != null)
 			{
 				// A landed patient with an empty cell under it starts falling again at once, with
 				// no delay.
-				if(celld.gameObject.activeSelf && (celld.patient == null || !celld.patient.gameObject.activeSelf))
+				if(cellBelow.gameObject.activeSelf && (cellBelow.patient == null || !cellBelow.patient.gameObject.activeSelf))
 				{
 					Debug.Log(name + " stopped falling early");
 					FallImmediate();
