@@ -723,23 +723,23 @@ public class DD_Patient : MonoBehaviour
 		DD_GameplayManager.PatientKilled(this);
 
 		// Die
-		GameObject ghost = (GameObject)Factory.Instantiate(explosionPrefab, transform.position, Quaternion.identity);
+		GameObject explosion = (GameObject)Factory.Instantiate(explosionPrefab, transform.position, Quaternion.identity);
 
-		UISprite ghostSprite = ghost.GetComponentInChildren<UISprite>();
-		ghostSprite.spriteName = "Explosion" + curState.color.ToString();
+		UISprite effectSprite = explosion.GetComponentInChildren<UISprite>();
+		effectSprite.spriteName = "Explosion" + curState.color.ToString();
 
-		Color temp = ghostSprite.color;
+		Color temp = effectSprite.color;
 		temp.a = 1.0f;
-		ghostSprite.color = temp;
+		effectSprite.color = temp;
 
-		GameObject explosion = (GameObject)Factory.Instantiate(ghostPrefab, transform.position, Quaternion.identity);
+		GameObject ghost = (GameObject)Factory.Instantiate(ghostPrefab, transform.position, Quaternion.identity);
 
-		ghostSprite = explosion.GetComponentInChildren<UISprite>();
+		effectSprite = ghost.GetComponentInChildren<UISprite>();
 		temp = curState.stateColor;
 		temp.a = 0.8f;
-		ghostSprite.color = temp;
+		effectSprite.color = temp;
 
-		explosion.audio.volume = AudioManager.SfxVolume;
+		ghost.audio.volume = AudioManager.SfxVolume;
 	}
 
 	public void ScaleMood(Vector3 scale)
