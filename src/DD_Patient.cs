@@ -723,7 +723,7 @@ public class DD_Patient : MonoBehaviour
 		DD_GameplayManager.PatientKilled(this);
 
 		// Die
-		GameObject explosion = (GameObject)Factory.Instantiate(explosionPrefab, transform.position, Quaternion.identity);
+		GameObject explosion = Factory.Instantiate(explosionPrefab, transform.position, Quaternion.identity);
 
 		UISprite effectSprite = explosion.GetComponentInChildren<UISprite>();
 		effectSprite.spriteName = "Explosion" + curState.color.ToString();
@@ -732,7 +732,7 @@ public class DD_Patient : MonoBehaviour
 		temp.a = 1.0f;
 		effectSprite.color = temp;
 
-		GameObject ghost = (GameObject)Factory.Instantiate(ghostPrefab, transform.position, Quaternion.identity);
+		GameObject ghost = Factory.Instantiate(ghostPrefab, transform.position, Quaternion.identity);
 
 		effectSprite = ghost.GetComponentInChildren<UISprite>();
 		temp = curState.stateColor;

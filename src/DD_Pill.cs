@@ -65,7 +65,7 @@ public class DD_Pill : MonoBehaviour {
 	public void PillEffect(Vector3 start, Vector3 end)
 	{
 
-		GameObject particleObj = Factory.Instantiate(contactEffect, start,Quaternion.identity) as GameObject;
+		GameObject particleObj = Factory.Instantiate(contactEffect, start,Quaternion.identity);
 		TweenMoveTo tween = particleObj.GetComponentInChildren<TweenMoveTo>();
 		TweenColor color = particleObj.GetComponentInChildren<TweenColor>();
 
