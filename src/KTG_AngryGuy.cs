@@ -21,7 +21,7 @@ public class KTG_AngryGuy : KTG_OtherGuy {
 	
 	public override KTG_OtherGuy.GuyType GetGuyType ()
 	{
-		return global::KTG_OtherGuy.GuyType.ANGRY;
+		return KTG_OtherGuy.GuyType.ANGRY;
 	}
 	
 	void Awake()
