@@ -9,7 +9,7 @@ public class KTG_CoolGuy : KTG_OtherGuy {
 	
 	public override KTG_OtherGuy.GuyType GetGuyType ()
 	{
-		return global::KTG_OtherGuy.GuyType.COOL;
+		return KTG_OtherGuy.GuyType.COOL;
 	}
 	
 	// Use this for initialization
