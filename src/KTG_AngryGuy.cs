@@ -162,7 +162,7 @@ public class KTG_AngryGuy : KTG_OtherGuy {
 		if (shake.shaking) {
 			shake.Deactivate();
 		}
-		bottleInstance = Factory.Instantiate(bottlePrefab, transform.position, transform.rotation) as GameObject;
+		bottleInstance = Factory.Instantiate(bottlePrefab, transform.position, transform.rotation);
 		// The spawned bottle borrows this guy's camera when its own Billboard has none set.
 		if(bottleInstance.GetComponentInChildren<Billboard> ().m_Camera == null) {
 			bottleInstance.GetComponentInChildren<Billboard> ().m_Camera = billboard.m_Camera;
