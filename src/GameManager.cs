@@ -185,8 +185,7 @@ public class GameManager : Manager
 				}
 				else
 				{
-                    byte[] data = reader.ReadBytes(4);
-					instance.settingsTable[key] = data;
+					instance.settingsTable[key] = reader.ReadBytes(4);
 				}
 			}
             stream.Close();
