@@ -13,7 +13,7 @@ public class KTG_ManicGuy : KTG_OtherGuy {
 	
 	public override KTG_OtherGuy.GuyType GetGuyType ()
 	{
-		return global::KTG_OtherGuy.GuyType.MANIC;
+		return KTG_OtherGuy.GuyType.MANIC;
 	}
 	
 	// Use this for initialization

@@ -3,7 +3,7 @@ using UnityEngine;
 public class KTG_NormalGuy : KTG_OtherGuy {
 	public override KTG_OtherGuy.GuyType GetGuyType ()
 	{
-		return global::KTG_OtherGuy.GuyType.NORMAL;
+		return KTG_OtherGuy.GuyType.NORMAL;
 	}
 	
 	// Update is called once per frame

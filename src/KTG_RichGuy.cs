@@ -8,7 +8,7 @@ public class KTG_RichGuy : KTG_OtherGuy {
 	
 	public override KTG_OtherGuy.GuyType GetGuyType ()
 	{
-		return global::KTG_OtherGuy.GuyType.RICH;
+		return KTG_OtherGuy.GuyType.RICH;
 	}
 	
 	// Use this for initialization

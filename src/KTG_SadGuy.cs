@@ -3,7 +3,7 @@ using UnityEngine;
 public class KTG_SadGuy : KTG_OtherGuy {
 	public override KTG_OtherGuy.GuyType GetGuyType ()
 	{
-		return global::KTG_OtherGuy.GuyType.SAD;
+		return KTG_OtherGuy.GuyType.SAD;
 	}
 	
 	// Update is called once per frame
