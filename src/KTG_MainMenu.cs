@@ -50,8 +50,8 @@ public class KTG_MainMenu : MenuBase {
 		{
 			// On the first run both settings are set to 0, then saved and read back so the table
 			// holds them in the same form as a loaded file.
-			GameManager.SettingsTable["Mute"] = (int)0;
-			GameManager.SettingsTable["Controls"] = (int) 0;
+			GameManager.SettingsTable["Mute"] = 0;
+			GameManager.SettingsTable["Controls"] = 0;
 			GameManager.SaveSettings();
 			GameManager.LoadSettings();
 		}
@@ -164,10 +164,10 @@ public class KTG_MainMenu : MenuBase {
 		// Mute flips the state, so the saved value is read from the volume afterwards: 1 if muted,
 		// 0 if not.
 		if(AudioListener.volume > 0){
-			GameManager.SettingsTable["Mute"] = (int)0;
+			GameManager.SettingsTable["Mute"] = 0;
 		}
 		else{
-			GameManager.SettingsTable["Mute"] = (int)1;
+			GameManager.SettingsTable["Mute"] = 1;
 		}
 		GameManager.SaveSettings();
 	}

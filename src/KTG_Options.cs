@@ -41,9 +41,9 @@ public class KTG_Options : MonoBehaviour {
 	void MutePressed(){
 		AudioUtility.Mute();
 		if(AudioListener.volume > 0)
-			GameManager.SettingsTable["Mute"] = (int)0;
+			GameManager.SettingsTable["Mute"] = 0;
 		else
-			GameManager.SettingsTable["Mute"] = (int)1;
+			GameManager.SettingsTable["Mute"] = 1;
 		GameManager.SaveSettings();
 	}
     void CreditsPressed()
@@ -60,7 +60,7 @@ public class KTG_Options : MonoBehaviour {
 	{
 		checkBoxes.SetSelected(selection);
 		// Settings are saved as soon as the choice changes, with no confirm step.
-		GameManager.SettingsTable["Controls"] = (int)selection;
+		GameManager.SettingsTable["Controls"] = selection;
 		GameManager.SaveSettings();
 	}
     void ReturnPressed()
