@@ -206,7 +206,7 @@ public abstract class KTG_OtherGuy : KTG_Guy {
 	void BloodEffect() {
 		Vector3 v = transform.position;
 		v += billboard.transform.up * 2f;
-		deathEffectInstance = Factory.Instantiate(deathEffect, transform.position, Quaternion.identity) as GameObject;
+		deathEffectInstance = Factory.Instantiate(deathEffect, transform.position, Quaternion.identity);
 		deathParticles = deathEffectInstance.GetComponentsInChildren<ParticleSystem>();
 		for(int i = 0; i < deathParticles.Length; i++) {
 			deathParticles[i].playbackSpeed = currentTimeScale;
@@ -224,7 +224,7 @@ public abstract class KTG_OtherGuy : KTG_Guy {
 		}
 		Vector3 v = transform.position;
 		v += billboard.transform.up * 2f;
-		deathEffectInstance = Factory.Instantiate(KTG_GameplayManager.instance.throwingKnifeEffect, transform.position, Quaternion.LookRotation(direction)) as GameObject;
+		deathEffectInstance = Factory.Instantiate(KTG_GameplayManager.instance.throwingKnifeEffect, transform.position, Quaternion.LookRotation(direction));
 		deathParticles = deathEffectInstance.GetComponentsInChildren<ParticleSystem>();
 		for(int i = 0; i < deathParticles.Length; i++) {
 			deathParticles[i].playbackSpeed = currentTimeScale;
@@ -238,7 +238,7 @@ public abstract class KTG_OtherGuy : KTG_Guy {
 	void YinYangEffect() {
 		Vector3 v = transform.position;
 		v += billboard.transform.up * 10f;
-		deathEffectInstance = Factory.Instantiate(KTG_GameplayManager.instance.yinYangEffect, transform.position, Quaternion.identity) as GameObject;
+		deathEffectInstance = Factory.Instantiate(KTG_GameplayManager.instance.yinYangEffect, transform.position, Quaternion.identity);
 		
 		TimedFactoryDestruction timed = deathEffectInstance.GetComponent<TimedFactoryDestruction> ();
 		if (timed != null) {
@@ -271,7 +271,7 @@ public abstract class KTG_OtherGuy : KTG_Guy {
 	void ShockwaveEffect(Transform shockwave) {
 		Vector3 v = transform.position;
 		v += Vector3.up;
-		deathEffectInstance = Factory.Instantiate(KTG_GameplayManager.instance.shockwaveEffect, v, Quaternion.LookRotation(v - shockwave.position)) as GameObject;
+		deathEffectInstance = Factory.Instantiate(KTG_GameplayManager.instance.shockwaveEffect, v, Quaternion.LookRotation(v - shockwave.position));
 		
 		TimedFactoryDestruction timed = deathEffectInstance.GetComponent<TimedFactoryDestruction> ();
 		if (timed != null) {
