@@ -45,9 +45,8 @@ public class Launch : MonoBehaviour {
 
 	public void LaunchIt () {
 		// Only the lateral part comes from the random vector; its y is replaced by the upward
-		// force on the next lines.
-		Vector3 randomVector = VectorUtility.GetRandomVectorMag (1, 0, 1, Random.Range (lateralForceMin, lateralForceMax));
-		Vector3 launchVector = randomVector;
+		// force on the next line.
+		Vector3 launchVector = VectorUtility.GetRandomVectorMag (1, 0, 1, Random.Range (lateralForceMin, lateralForceMax));
 		launchVector.y = Random.Range (upwardForceMin, upwardForceMax);
 		// The body has to be non-kinematic or the velocity set below would not move it.
 		rigidbody.isKinematic = false;
