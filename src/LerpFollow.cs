@@ -88,11 +88,11 @@ public class LerpFollow : MonoBehaviour
 	}
 
     /// <summary>
-    /// obj must not be null. The object is placed at once instead of eased.
+    /// newTarget must not be null. The object is placed at once instead of eased.
     /// </summary>
-    public void SetTarget(GameObject obj)
+    public void SetTarget(GameObject newTarget)
     {
-        target = obj;
+        target = newTarget;
         if (offsetInWorld)
         {
             transform.position = target.transform.position + offset;

@@ -64,9 +64,9 @@ internal class OverheadFollow : MonoBehaviour
         }
     }
 
-    public void SetTarget(GameObject obj)
+    public void SetTarget(GameObject newTarget)
     {
-        target = obj;
+        target = newTarget;
         targetPrevPos = target.transform.position;
         if (offsetInWorld)
         {
