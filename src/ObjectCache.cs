@@ -19,10 +19,10 @@ public class ObjectCache : MonoBehaviour
 		objects = new GameObject[cacheSize];
 		for (int i = 0; i < cacheSize; i++)
 		{
-			GameObject obj = Object.Instantiate(prefab) as GameObject;
-			obj.SetActive(false);
-			obj.transform.parent = transform;
-			objects[i] = obj;
+			GameObject clone = Object.Instantiate(prefab) as GameObject;
+			clone.SetActive(false);
+			clone.transform.parent = transform;
+			objects[i] = clone;
 		}
 		cacheIndex = 0;
 		numberActive = 0;
@@ -33,27 +33,27 @@ public class ObjectCache : MonoBehaviour
 	/// Factory.Destroy and handed out again.
 	public GameObject GetNextObjectInCache()
 	{
-		GameObject obj = null;
+		GameObject clone = null;
 		for (int i = 0; i < objects.Length; i++)
 		{
 			int index = (cacheIndex + i) % objects.Length;
 			if (!objects[index].activeSelf)
 			{
-				obj = objects[index];
+				clone = objects[index];
 				cacheIndex = (index + 1) % objects.Length;
 				break;
 			}
 		}
 
-		if (obj == null)
+		if (clone == null)
 		{
-			obj = OldestInUse();
-			Factory.Destroy(obj);
+			clone = OldestInUse();
+			Factory.Destroy(clone);
 		}
 
-		handedOut.Remove(obj);
-		handedOut.Add(obj);
-		return obj;
+		handedOut.Remove(clone);
+		handedOut.Add(clone);
+		return clone;
 	}
 
 	/// Counts clones handed out (+1) or released (-1).
