@@ -49,23 +49,23 @@ public class ObjectConveyor : MonoBehaviour {
 	void Update () {
 	}
 
-	public void ShiftSelection (int s) {
+	public void ShiftSelection (int shift) {
 		// Only one shift at a time; calls made during a shift are dropped until ShiftOnComplete
 		// clears the flag.
 		if (isShifting) {return;}
 		//Sanitize Input
-		if (s < -1) {s = -1;}
-		if (s > 1) {s = 1;}
+		if (shift < -1) {shift = -1;}
+		if (shift > 1) {shift = 1;}
 
 		Transform start = centerPosition;
 		Transform end = centerPosition;
 		//Shift Backwards
-		if (s < 0) {
+		if (shift < 0) {
 			start = forwardPosition;
 			end = backPosition;
 		}
 		//Shift Forwards
-		else if (s > 0) {
+		else if (shift > 0) {
 			start = backPosition;
 			end = forwardPosition;
 		}
@@ -79,7 +79,7 @@ public class ObjectConveyor : MonoBehaviour {
 		isShifting = true;
 
 		//Move cur selected 
-		curSelected += s;
+		curSelected += shift;
 		// The index wraps at both ends, so the carousel loops.
 		if (curSelected < 0) {curSelected = selectionObjects.Length-1;}
 		else if (curSelected >= selectionObjects.Length) {curSelected = 0;}
