@@ -57,23 +57,23 @@ public class ObjectConveyor : MonoBehaviour {
 		if (shift < -1) {shift = -1;}
 		if (shift > 1) {shift = 1;}
 
-		Transform start = centerPosition;
-		Transform end = centerPosition;
+		Transform exitPosition = centerPosition;
+		Transform entryPosition = centerPosition;
 		//Shift Backwards
 		if (shift < 0) {
-			start = forwardPosition;
-			end = backPosition;
+			exitPosition = forwardPosition;
+			entryPosition = backPosition;
 		}
 		//Shift Forwards
 		else if (shift > 0) {
-			start = backPosition;
-			end = forwardPosition;
+			exitPosition = backPosition;
+			entryPosition = forwardPosition;
 		}
 
 		UpdatePositions ();
 
 		//Shift off screen
-		iTween.MoveTo (selectionObjects[curSelected], iTween.Hash ("position", start, "time", shiftTime,
+		iTween.MoveTo (selectionObjects[curSelected], iTween.Hash ("position", exitPosition, "time", shiftTime,
 		                                                           "oncomplete", "ShiftOffComplete", "oncompleteparams", curSelected,
 		                                                           "oncompletetarget", gameObject, "easetype", iTween.EaseType.linear));
 		isShifting = true;
@@ -87,7 +87,7 @@ public class ObjectConveyor : MonoBehaviour {
 		selectionObjects[curSelected].SetActive (true);
 		// The incoming object is placed at the slot opposite the one the outgoing object leaves
 		// toward, so both travel the same direction.
-		selectionObjects[curSelected].transform.position = end.position;
+		selectionObjects[curSelected].transform.position = entryPosition.position;
 		if(baseOnTransform){
 			iTween.MoveTo (selectionObjects[curSelected], iTween.Hash ("position", centerPosition.position, "time", shiftTime, 
 		                                                           "oncomplete", "ShiftOnComplete", 
