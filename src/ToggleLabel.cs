@@ -7,13 +7,13 @@ public class ToggleLabel : MonoBehaviour
 
 	private int curLabel;
 
-	/// Shows label l and hides the other.
-	public void SetLabel(int l)
+	/// Shows labels[index] and hides the other.
+	public void SetLabel(int index)
 	{
-		curLabel = l;
+		curLabel = index;
 		for (int i = 0; i < labels.Length; i++)
 		{
-			labels[i].SetActive(i == l);
+			labels[i].SetActive(i == index);
 		}
 	}
 
