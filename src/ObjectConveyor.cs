@@ -49,37 +49,37 @@ public class ObjectConveyor : MonoBehaviour {
 	void Update () {
 	}
 
-	public void ShiftSelection (int s) {
+	public void ShiftSelection (int shift) {
 		// Only one shift at a time; calls made during a shift are dropped until ShiftOnComplete
 		// clears the flag.
 		if (isShifting) {return;}
 		//Sanitize Input
-		if (s < -1) {s = -1;}
-		if (s > 1) {s = 1;}
+		if (shift < -1) {shift = -1;}
+		if (shift > 1) {shift = 1;}
 
-		Transform start = centerPosition;
-		Transform end = centerPosition;
+		Transform exitPosition = centerPosition;
+		Transform entryPosition = centerPosition;
 		//Shift Backwards
-		if (s < 0) {
-			start = forwardPosition;
-			end = backPosition;
+		if (shift < 0) {
+			exitPosition = forwardPosition;
+			entryPosition = backPosition;
 		}
 		//Shift Forwards
-		else if (s > 0) {
-			start = backPosition;
-			end = forwardPosition;
+		else if (shift > 0) {
+			exitPosition = backPosition;
+			entryPosition = forwardPosition;
 		}
 
 		UpdatePositions ();
 
 		//Shift off screen
-		iTween.MoveTo (selectionObjects[curSelected], iTween.Hash ("position", start, "time", shiftTime,
+		iTween.MoveTo (selectionObjects[curSelected], iTween.Hash ("position", exitPosition, "time", shiftTime,
 		                                                           "oncomplete", "ShiftOffComplete", "oncompleteparams", curSelected,
 		                                                           "oncompletetarget", gameObject, "easetype", iTween.EaseType.linear));
 		isShifting = true;
 
 		//Move cur selected 
-		curSelected += s;
+		curSelected += shift;
 		// The index wraps at both ends, so the carousel loops.
 		if (curSelected < 0) {curSelected = selectionObjects.Length-1;}
 		else if (curSelected >= selectionObjects.Length) {curSelected = 0;}
@@ -87,7 +87,7 @@ public class ObjectConveyor : MonoBehaviour {
 		selectionObjects[curSelected].SetActive (true);
 		// The incoming object is placed at the slot opposite the one the outgoing object leaves
 		// toward, so both travel the same direction.
-		selectionObjects[curSelected].transform.position = end.position;
+		selectionObjects[curSelected].transform.position = entryPosition.position;
 		if(baseOnTransform){
 			iTween.MoveTo (selectionObjects[curSelected], iTween.Hash ("position", centerPosition.position, "time", shiftTime, 
 		                                                           "oncomplete", "ShiftOnComplete", 
