@@ -127,10 +127,10 @@ public class KTG_AngryGuy : KTG_OtherGuy {
 		maxSpeed = defaultMaxSpeed;
 	}
 	
-	public override void Alert (GameObject a)
+	public override void Alert (GameObject alerter)
 	{
 		// Dont forget somebody who we are charging after
-		if (alertedBy != null && a == null) {
+		if (alertedBy != null && alerter == null) {
 			return;
 		}
 		
@@ -142,7 +142,7 @@ public class KTG_AngryGuy : KTG_OtherGuy {
 		if (!alive || !spawned) {
 			return;
 		}
-		alertedBy = a;
+		alertedBy = alerter;
 		StartChargeTimer();
 	}
 	

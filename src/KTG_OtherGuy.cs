@@ -385,14 +385,14 @@ public abstract class KTG_OtherGuy : KTG_Guy {
 	}
 	#endregion
 	#region Triggering
-	public virtual void Alert(GameObject a) {
+	public virtual void Alert(GameObject alerter) {
 		// A null alert with a fade set means the alerter has gone out of range: the guy keeps it
 		// until alertTimer ends.
-		if (a == null && alertFade > 0f) {
+		if (alerter == null && alertFade > 0f) {
 			alertTimer = alertFade;
 			// we already have someone tagged, and we are STOPPING being alerted (passing them in an intersection
 		} else {
-			alertedBy = a;
+			alertedBy = alerter;
 			alertTimer = 0f;
 		}
 	}

@@ -53,15 +53,15 @@ public class KTG_RichGuy : KTG_OtherGuy {
 		base.Die ();
 	}
 	
-	public override void Alert (GameObject a)
+	public override void Alert (GameObject alerter)
 	{
 		if (!alive) {
 			return;
 		}
 		
 		// A null alert never clears the alerter at once; it only starts the fade.
-		if (a != null) {
-			alertedBy = a;
+		if (alerter != null) {
+			alertedBy = alerter;
 		} else {
 			alertTimer = alertFade;
 		}
