@@ -127,9 +127,8 @@ public class DD_BoostMenu : MonoBehaviour
 		dialogButtonLabel.text = "You're Welcome!";
 		boostBuyLabel.text = "Your transaction has been completed and the coins have been added to your account. Thank you for the purchase!";
 					
-		// Adds a fixed 2500 coins here, so this amount has to match the coin product that was
-		// bought.
-		DD_Stats.CollectCoins(2500, true);
+		// Adds the small coin pack, the product that BuyBoostConfirm asks the store for.
+		DD_Stats.CollectCoins((int)DD_StoreMenu.CoinPacks.SMALL, true);
 		
 		GoogleGamesManager.UnlockAchievement(DD_Achievements.instance.firstCoinPurchase);
 	}
