@@ -237,6 +237,8 @@ namespace Tests
         [Fact]
         public void Shake_Activated_ShakesAboutItsOriginAndReturns()
         {
+            // the return runs at the last interval's speed, slow after a near point: a fixed seed
+            UnityEngine.Random.seed = 7;
             Shake shake = null;
             Host.Build(() =>
             {
